@@ -1,0 +1,99 @@
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Solribex.Framework.Aplicacao.Messaging;
+using Solribex.Framework.Infraestrutura;
+using Solribex.Presentation.View;
+
+namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
+{
+    public class FaixaDeErroDaDoseViewModel : ModeloApresentacaoBase<Void, Void>
+    {
+        private readonly SynchronizedCommand comandoBtnConfirmar;
+        private readonly SynchronizedCommand comandoBtnVoltar;
+
+        #region Atributos Bindaveis
+
+        float numParaNaoMostrarNaTela;
+        float numParaNaoRegistrarNaTelemetria;
+        int produto;
+        #endregion
+
+        public FaixaDeErroDaDoseViewModel(Bus bus, NavigationController navigationController, MessageDialog messageDialog)
+            : base(bus, messageDialog, navigationController)
+        {
+            comandoBtnConfirmar = new SynchronizedCommand(TaskBtnConfirmar);
+            comandoBtnVoltar = new SynchronizedCommand(TaskBtnVoltar);
+        }
+
+        #region Atributos Bindados
+
+        public float NumParaNaoMostrarNaTela
+        {
+            get => numParaNaoMostrarNaTela;
+            set
+            {
+                if (numParaNaoMostrarNaTela == value)
+                    return;
+                numParaNaoMostrarNaTela = value;
+                OnPropertyChanged(nameof(NumParaNaoMostrarNaTela));
+            }
+        }
+
+        public float NumParaNaoRegistrarNaTelemetria
+        {
+            get => numParaNaoRegistrarNaTelemetria;
+            set
+            {
+                if (numParaNaoRegistrarNaTelemetria == value)
+                    return;
+                numParaNaoRegistrarNaTelemetria = value;
+                OnPropertyChanged(nameof(NumParaNaoRegistrarNaTelemetria));
+            }
+        }
+
+        public int Produto
+        {
+            get => produto;
+            set
+            {
+                if (produto == value)
+                    return;
+                produto = value;
+                OnPropertyChanged(nameof(Produto));
+            }
+        }
+
+
+        #endregion
+
+        #region Comandos Bindados
+
+        public ICommand BtnConfirmar => comandoBtnConfirmar;
+        public ICommand BtnVoltar => comandoBtnVoltar;
+
+        #endregion
+
+        #region Ciclo de Vida do Modelo
+
+        protected override Task OnRunStarting(Void input)
+        {
+            return Task.CompletedTask;
+        }
+
+        protected override Task OnRunFinishing()
+        {
+            return Task.CompletedTask;
+        }
+        #endregion
+
+        private async Task TaskBtnConfirmar()
+        {
+            await NavigationController.PopAsync<Void, Void>(this).WithSync();
+        }
+
+        private async Task TaskBtnVoltar()
+        {
+            await NavigationController.PopAsync<Void, Void>(this).WithSync();
+        }
+    }
+}

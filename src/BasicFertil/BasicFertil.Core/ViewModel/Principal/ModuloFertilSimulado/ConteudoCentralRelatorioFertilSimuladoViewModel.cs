@@ -1,0 +1,49 @@
+using System;
+using System.ComponentModel;
+using PropertyChanged;
+using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
+using Solribex.Presentation.View;
+using Solribex.Presentation.View.Components.Seletor;
+
+namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFertilSimulado
+{
+    public class ConteudoCentralRelatorioFertilSimuladoViewModel : IModeloApresentacaoConteudoPrincipal, INotifyPropertyChanged
+    {
+        private Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.ConfiguracaoFertil configuracaoFertil;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public ConteudoCentralRelatorioFertilSimuladoViewModel(Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.ConfiguracaoFertil configuracaoFertil)
+        {
+            ConfiguracaoFertil = configuracaoFertil;
+            BotaoAbrirRelatorioControladorNenhum = new SynchronizedCommand(AbrirRelatorioControladorNenhum);
+        }
+        public Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.ConfiguracaoFertil ConfiguracaoFertil
+        {
+            get => configuracaoFertil;
+
+            set
+            {
+                if (object.Equals(configuracaoFertil, value))
+                {
+                    return;
+                }
+
+                configuracaoFertil = value;
+                OnPropertyChanged(nameof(ConfiguracaoFertil));
+            }
+        }
+
+        public SynchronizedCommand BotaoAbrirRelatorioControladorNenhum { get; }
+
+        private void AbrirRelatorioControladorNenhum()
+        {
+            
+        }
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
+using Solribex.Framework.Aplicacao.Messaging;
+using Solribex.Maquina.Mensagens.ModuloEmbarcado.Componentes.Dados;
+using Solribex.Maquina.Mensagens.ModuloEmbarcado.Microcontroladores.Dados;
+using Solribex.Presentation.View;
+
+namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao
+{
+    public class EnderecoDaEletronicaProdutoViewModel : ModeloApresentacaoBase<Void, Void>
+    {
+        
+        public EnderecoDaEletronicaProdutoViewModel(Solribex.Framework.Aplicacao.Messaging.Bus bus, Solribex.Presentation.View.NavigationController navigationController, Solribex.Presentation.View.MessageDialog messageDialog)
+            : base(bus, messageDialog, navigationController)
+        {
+            this.comandoBtnConfirmar = new Solribex.Presentation.View.SynchronizedCommand(this.TaskBtnConfirmar, Solribex.Presentation.View.SynchronizationBehavior.Silenced, reentrancyPrevention: true);
+            this.comandoBtnVoltar = new Solribex.Presentation.View.SynchronizedCommand(this.TaskBtnVoltar, Solribex.Presentation.View.SynchronizationBehavior.Silenced, reentrancyPrevention: true);
+
+            this.Motores = new ObservableCollection<Componete>();
+            this.Sensores = new ObservableCollection<int>();
+            this.Cortadores = new ObservableCollection<Componete>(){new Componete(){EstadosDoBotao = EstadosDoBotao.Normal,IdentidadeComponente = new IdentidadeComponente( new IdentidadeMicrocontrolador(), 1 )}, new Componete(){EstadosDoBotao = EstadosDoBotao.Normal,IdentidadeComponente = new IdentidadeComponente( new IdentidadeMicrocontrolador(), 2 )}};
+
+            this.ListaDeTesteEnderecoEletronica = new ObservableCollection<TesteEnderecoEletronica>();
+            
+            for (int index = 1; index < 20; index++)
+            {
+                if (index % 2 == 0)
+                {
+                    this.ListaDeTesteEnderecoEletronica.Add(new TesteEnderecoEletronica("Comando", "Comando " + index.ToString(CultureInfo.CurrentCulture), "GRV: " + (326497+index).ToString(CultureInfo.CurrentCulture), (248+index).ToString(CultureInfo.CurrentCulture), "Cabo " + index.ToString(CultureInfo.CurrentCulture)));
+                }
+                else
+                {
+                    this.ListaDeTesteEnderecoEletronica.Add(new TesteEnderecoEletronica("Sensor", "Sensor " + index.ToString(CultureInfo.CurrentCulture), "GRV: " + (326497+index).ToString(CultureInfo.CurrentCulture), (248+index).ToString(CultureInfo.CurrentCulture), "Cabo " + index.ToString(CultureInfo.CurrentCulture)));
+                }
+                
+            }
+        }
+        
+        public ObservableCollection<int> Sensores
+        {
+            get;
+        }
+
+        public ObservableCollection<Componete> Motores
+        {
+            get;
+        }
+        
+        public ObservableCollection<Componete> Cortadores
+        {
+            get;
+        }
+        
+        public ObservableCollection<TesteEnderecoEletronica> ListaDeTesteEnderecoEletronica
+        {
+            get;
+        }
+        public ICommand BtnConfirmar => this.comandoBtnConfirmar;
+        public ICommand BtnVoltar => this.comandoBtnVoltar;
+        
+        
+        
+        protected override Task OnRunStarting(Void input)
+        {
+            this.Sensores.Clear();
+            this.Motores.Clear();
+            return Task.CompletedTask;
+        }
+
+        protected override Task OnRunFinishing()
+        {
+            return Task.CompletedTask;
+        }
+
+        private async Task TaskBtnConfirmar()
+        {
+            await this.NavigationController.PopAsync(this).WithSync();
+        }
+        private async Task TaskBtnVoltar()
+        {
+            await this.NavigationController.PopAsync(this).WithSync();
+        }
+        
+        
+        private readonly Solribex.Presentation.View.SynchronizedCommand comandoBtnConfirmar;
+        private readonly Solribex.Presentation.View.SynchronizedCommand comandoBtnVoltar;
+    }
+}

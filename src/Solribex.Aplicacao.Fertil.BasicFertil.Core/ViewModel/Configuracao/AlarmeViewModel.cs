@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Solribex.Aplicacao.Fertil.Api.Contratos.Comum;
+using Solribex.Aplicacao.Fertil.Api.Contratos.Configuracao.Alarme;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.Modelo;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel;
+using Solribex.Aplicacao.Fertil.ModeloApresentacao.Aplicativos.Fertil;
+using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
+using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes;
+using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes.Dados;
+using Solribex.Maquina.Operacao.Mensagens;
+using Solribex.Presentation.View;
+using Solribex.Presentation.View.UseCase;
+
+namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
+{
+    public class AlarmeViewModel : ModeloApresentacaoBase<Void, Void>
+    {
+        private readonly SynchronizedCommand comandoBtnVoltar;
+        private IList<BibliotecaAlarmeFertil> itemsTabelaConfiguracao;
+        private IList<BibliotecaAlarmeFertil> ultimos;
+        IList<Alarme> listaAlarmes;
+
+        public AlarmeViewModel(Framework.Aplicacao.Messaging.Bus bus, MessageDialog messageDialog, NavigationController navigationController, ConfiguracaoFertil configuracaoFertil)
+            : base(bus, messageDialog, navigationController)
+        {
+            ConfiguracaoFertil = configuracaoFertil;
+            comandoBtnVoltar = new SynchronizedCommand(TaskBtnVoltar);
+            ItemsTabelaConfiguracao = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarmeFertil>();
+            Ultimos = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarmeFertil>();
+            ObterTodosAlarmes().WithSync();
+        }
+
+        public IList<BibliotecaAlarmeFertil> ItemsTabelaConfiguracao
+        {
+            get => itemsTabelaConfiguracao;
+            set
+            {
+                if (itemsTabelaConfiguracao == value)
+                    return;
+
+                itemsTabelaConfiguracao = value;
+                OnPropertyChanged(nameof(ItemsTabelaConfiguracao));
+            }
+        }
+
+
+        public IList<BibliotecaAlarmeFertil> Ultimos
+        {
+            get => ultimos;
+            set
+            {
+                if (ultimos == value)
+                    return;
+
+                ultimos = value;
+                OnPropertyChanged(nameof(Ultimos));
+            }
+        }
+        ConfiguracaoFertil configuracaoFertil;
+        public ConfiguracaoFertil ConfiguracaoFertil
+        {
+            get => configuracaoFertil;
+            set
+            {
+                if (Equals(configuracaoFertil, value)) return;
+                configuracaoFertil = value;
+                OnPropertyChanged(nameof(ConfiguracaoFertil));
+            }
+        }
+
+        public ICommand BtnVoltar => comandoBtnVoltar;
+
+        protected override Task OnRunStarting(Void input)
+        {
+            return Task.CompletedTask;
+        }
+
+        protected override Task OnRunFinishing()
+        {
+            return Task.CompletedTask;
+        }
+
+
+        private async Task ObterTodosAlarmes()
+        {
+            var comandoObterTodosAlarmes = new ObterTodosAlarmesTipoAplicacao
+                (ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo,
+                    Maquina.Cadastro.DominioControlador.Mensagens.ModuloBase.TiposAplicacao.FabricaIdentidadeTipoAplicacao.Fertil, 0, int.MaxValue);
+
+            var retornoObterTodosAlarmes = await Bus.Send(comandoObterTodosAlarmes).WithSync();
+
+            listaAlarmes = new System.Collections.ObjectModel.ObservableCollection<Alarme>();
+
+            if (retornoObterTodosAlarmes.TryGetValue(out var alarmes, out var avisos))
+            {
+                foreach (var item in alarmes.Itens)
+                {
+                    listaAlarmes.Add(item);
+                }
+            }
+
+            OnPropertyChanged(nameof(ObterTodosAlarmes));
+
+            await Task.CompletedTask;
+        }
+
+        private async Task TaskBtnVoltar()
+        {
+            await NavigationController.PopAsync(this).WithSync();
+        }
+    }
+}
