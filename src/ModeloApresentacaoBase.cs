@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Threading.Tasks;
 using Solribex.Framework.Aplicacao;
+using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Presentation.View.UserControls;
 using Solribex.Validation;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel

@@ -1,13 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using Solribex.Framework.Aplicacao;
-using Solribex.Framework.Aplicacao.Contracts;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Framework.Aplicacao.Workers;
 using Solribex.Dominio.Aplicacao.Workers;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Presentation.View.UserControls;
 using Solribex.Validation;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Workers

@@ -1,10 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Solribex.Framework.Extension;
 using Solribex.Presentation.View;
-using Solribex.Presentation.View.Base;
-using Solribex.Presentation.View.Extension;
 using Solribex.Presentation.View.UseCase;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.EditarDados
