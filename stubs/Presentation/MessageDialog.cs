@@ -31,11 +31,11 @@ namespace Solribex.Presentation.View
         /// <summary>The question waiting for an answer, or null.</summary>
         public string PendingQuestion { get; private set; }
 
-        public Task<MessageDialogResult> ShowAsync(string message, string title = null, EventLevel level = EventLevel.Information)
+        public Task<MessageDialogResult> ShowAsync(string message, string title = null, EventLevel level = EventLevel.Information, MessageDialogResult button = MessageDialogResult.Ok)
         {
             lock (mensagens)
                 mensagens.Add(Texto(message, title, level.ToString()));
-            return Task.FromResult(MessageDialogResult.Ok);
+            return Task.FromResult(button);
         }
 
         public Task<MessageDialogResult> ShowQuestionAsync(string message, string title = null, MessageDialogResult defaultResult = MessageDialogResult.Yes)

@@ -19,6 +19,15 @@ namespace Solribex.Presentation.View.UseCase
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        protected bool Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            if (Equals(field, value))
+                return false;
+            field = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
+
         protected virtual Task OnRunStarting(TInput input) => Task.CompletedTask;
 
         protected virtual Task OnRunFinishing() => Task.CompletedTask;

@@ -28,30 +28,34 @@ namespace Solribex.Presentation.View
         private readonly Func<object, Task> executar;
         private bool disposed;
 
-        public SynchronizedCommand(Func<Task> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool ignoreWhileRunning = false)
-            : this(_ => execute(), behavior, ignoreWhileRunning)
+        public SynchronizedCommand(Func<Task> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool reentrancyPrevention = false)
+            : this(_ => execute(), behavior, reentrancyPrevention)
         {
         }
 
-        public SynchronizedCommand(Func<object, Task> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool ignoreWhileRunning = false)
+        public SynchronizedCommand(Func<object, Task> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool reentrancyPrevention = false)
         {
             executar = execute ?? throw new ArgumentNullException(nameof(execute));
             Behavior = behavior;
+            ReentrancyPrevention = reentrancyPrevention;
         }
 
-        public SynchronizedCommand(Action execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool ignoreWhileRunning = false)
-            : this(_ => { execute(); return Task.CompletedTask; }, behavior, ignoreWhileRunning)
+        public SynchronizedCommand(Action execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool reentrancyPrevention = false)
+            : this(_ => { execute(); return Task.CompletedTask; }, behavior, reentrancyPrevention)
         {
         }
 
-        public SynchronizedCommand(Action<object> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool ignoreWhileRunning = false)
-            : this(p => { execute(p); return Task.CompletedTask; }, behavior, ignoreWhileRunning)
+        public SynchronizedCommand(Action<object> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool reentrancyPrevention = false)
+            : this(p => { execute(p); return Task.CompletedTask; }, behavior, reentrancyPrevention)
         {
         }
 
         public event EventHandler CanExecuteChanged;
 
         public SynchronizationBehavior Behavior { get; }
+
+        /// <summary>An execution asked for while another runs is ignored.</summary>
+        public bool ReentrancyPrevention { get; }
 
         /// <summary>The last execution.</summary>
         public Task Execution { get; private set; } = Task.CompletedTask;
@@ -62,7 +66,7 @@ namespace Solribex.Presentation.View
 
         public Task ExecuteAsync(object parameter = null)
         {
-            if (disposed)
+            if (disposed || (ReentrancyPrevention && !Execution.IsCompleted))
                 return Task.CompletedTask;
             Task execucao;
             try

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Model.Componentes.ModuloDosensor;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
 

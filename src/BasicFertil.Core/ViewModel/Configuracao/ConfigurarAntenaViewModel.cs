@@ -12,7 +12,6 @@ using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.A
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.DispositivoAplicativos;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 using Solribex.Maquina.Embarcado.Componentes.Mensagens.ModuloBasico.SensoresPosicao.Dados;
-using Solribex.Maquina.Embarcado.Componentes.Mensagens.ModuloSimulado.ModuloBasico;
 using Solribex.Maquina.Mensagens;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.DispositivosAplicativo;
 using Solribex.Presentation.View;

@@ -2,7 +2,6 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Aplicacao.Login.Core;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao

@@ -1,4 +1,3 @@
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Commands;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;

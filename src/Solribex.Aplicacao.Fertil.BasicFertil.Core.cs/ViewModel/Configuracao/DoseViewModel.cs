@@ -1,11 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Solribex.Infraestrutura.SerializableExtension;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Factory.FinalidadeCarregarShape;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 

@@ -5,9 +5,7 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Factory.FinalidadeCarregarShape;
 using Solribex.Framework.Aplicacao.Messaging;
-using Void = Solribex.Infraestrutura.SerializableExtension.Void;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
 {
@@ -135,6 +133,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                 BarraDeProgressoValorAtual = i;
                 await Task.Yield();
             }
+            NumCapacidadePresenteNoTanque = (float)CapacidadePresenteNoTanque;
             IsTaskEncherTanqueNaoProcessando = true;
             TestePressionado = EstadosDoBotao.Normal;
         }

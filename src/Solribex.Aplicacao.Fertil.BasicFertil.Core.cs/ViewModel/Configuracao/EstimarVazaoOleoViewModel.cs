@@ -3,14 +3,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Solribex.Framework.Aplicacao.Infra;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.AvisoSistema.Apresentacao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
 using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
 using Solribex.Framework.Aplicacao.Messaging;
-using Void = Solribex.Infraestrutura.SerializableExtension.Void;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
 { 

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Solribex.Aplicacao.Fertil.Api.Contratos.Comum;
-using Solribex.Aplicacao.Fertil.Api.Contratos.Configuracao.Alarme;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Modelo;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel;
-using Solribex.Aplicacao.Fertil.ModeloApresentacao.Aplicativos.Fertil;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFertilMotorHidraulicoPulverizacaoNenhumVeiculoGuia.Operacao;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes;
 using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes.Dados;
-using Solribex.Maquina.Operacao.Mensagens;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
 
@@ -19,8 +15,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
     public class AlarmeViewModel : ModeloApresentacaoBase<Void, Void>
     {
         private readonly SynchronizedCommand comandoBtnVoltar;
-        private IList<BibliotecaAlarmeFertil> itemsTabelaConfiguracao;
-        private IList<BibliotecaAlarmeFertil> ultimos;
+        private IList<BibliotecaAlarme> itemsTabelaConfiguracao;
+        private IList<BibliotecaAlarme> ultimos;
         IList<Alarme> listaAlarmes;
 
         public AlarmeViewModel(Framework.Aplicacao.Messaging.Bus bus, MessageDialog messageDialog, NavigationController navigationController, ConfiguracaoFertil configuracaoFertil)
@@ -28,12 +24,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         {
             ConfiguracaoFertil = configuracaoFertil;
             comandoBtnVoltar = new SynchronizedCommand(TaskBtnVoltar);
-            ItemsTabelaConfiguracao = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarmeFertil>();
-            Ultimos = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarmeFertil>();
+            ItemsTabelaConfiguracao = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarme>();
+            Ultimos = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarme>();
             ObterTodosAlarmes().WithSync();
         }
 
-        public IList<BibliotecaAlarmeFertil> ItemsTabelaConfiguracao
+        public IList<BibliotecaAlarme> ItemsTabelaConfiguracao
         {
             get => itemsTabelaConfiguracao;
             set
@@ -47,7 +43,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         }
 
 
-        public IList<BibliotecaAlarmeFertil> Ultimos
+        public IList<BibliotecaAlarme> Ultimos
         {
             get => ultimos;
             set
@@ -99,6 +95,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                 foreach (var item in alarmes.Itens)
                 {
                     listaAlarmes.Add(item);
+                    ItemsTabelaConfiguracao.Add(new BibliotecaAlarme(item.Nome, item.DataHora, item.Posicao, item.Valor));
+                    Ultimos.Insert(0, new BibliotecaAlarme(item.Nome, item.DataHora, item.Posicao, item.Valor));
                 }
             }
 

@@ -2,11 +2,9 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Modelo;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao;
-using Solribex.Aplicacao.Fertil.ModeloApresentacao.Aplicativos.Fertil;
-using Solribex.Maquina.Operacao.Mensagens;
+using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
 

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
 using Solribex.Framework.Aplicacao.Messaging;
-using Solribex.ModeloApresentacao.Aplicativos.Fertil.TipoInjecao;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
 using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Strings;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste;
 using Solribex.Framework.Aplicacao.Messaging;

@@ -8,13 +8,6 @@ using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.DispositivosAplicativo;
 using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
-using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.Eletronicas;
-using Solribex.Framework.Acesso;
-using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ModuloMantenedor.Gerenciador;
-using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloMantenedor;
-using Solribex.Mensagens.ModuloControl;
-using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloEmbarcado;
-using Solribex.Framework.Infraestrutura.Arquivo;
 
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao

@@ -2,17 +2,10 @@ using System;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
-using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.Tanques;
-using Solribex.Framework.Acesso;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
-using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ModuloMantenedor.Gerenciador;
-using Solribex.Maquina.Mensagens.ModuloMantenedor.Gerenciador;
-using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloMantenedor;
-using Solribex.Maquina.Mensagens.ModuloMantenedor;
-using Solribex.Framework.Infraestrutura.Configuracao;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
 {
@@ -105,6 +98,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         #region Metodos
         private async Task TaskBtnConfirmar()
         {
+            this.ConfiguracaoFertil.ModeloAplicacaoControladorFertil.ParametrosEditavel.NivelAlarmeTanqueProdutoUm = this.NumProdutoNivelDeAlarme;
             this.ConfiguracaoFertil.ModeloAplicacaoControladorFertil.ComandoAlteraParametro.Execute(null);
 
             await this.NavigationController.PopAsync(this);

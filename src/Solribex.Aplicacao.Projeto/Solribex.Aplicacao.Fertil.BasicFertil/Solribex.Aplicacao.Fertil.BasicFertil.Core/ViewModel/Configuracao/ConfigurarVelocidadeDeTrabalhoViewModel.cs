@@ -4,20 +4,13 @@ using System.Threading.Tasks;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.DispositivosAplicativo;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.Aplicativos;
-using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloMantenedor;
-using Solribex.Maquina.Mensagens.ModuloMantenedor;
-using Solribex.Framework.Acesso;
 using Solribex.Maquina.Controladores.ModeloAplicacao;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.DispositivosAplicativo;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.DispositivoAplicativos;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ModuloMantenedor.Gerenciador;
-using Solribex.Maquina.Mensagens.ModuloMantenedor.Gerenciador;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
-using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.Eletronicas;
-using Solribex.Framework.Infraestrutura.Configuracao;
 
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
@@ -168,6 +161,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             if (obter.TryGetValue(out DispositivoAplicativo<ParametrosAplicativoFertilizacao> dispositivoAplicativo, out AvisosDispositivoAplicativo aviso))
             {
                 this.DispositivoAplicativo = dispositivoAplicativo;
+                this.NumVelocidadeTeoricaDeTrabalho = dispositivoAplicativo.Parametros.VelocidadeTeoricaTeste.GetValueOrDefault();
             }
             else
             {

@@ -1,0 +1,153 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao;
+using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste;
+using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
+using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.DispositivosControlando;
+using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposControlador;
+using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
+using Xunit;
+
+namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
+{
+    public class ConfiguracaoTests
+    {
+        private static Terminal Ligado(params System.Type[] telas)
+        {
+            var terminal = new Terminal(telas.Append(typeof(ConfiguracaoFertil)).ToArray());
+            terminal.Fertil.ComandoInicializar.Execute(null);
+            return terminal;
+        }
+
+        [Fact]
+        public async Task DoseEscolhidaViraODoseAplicadoPeloControlador()
+        {
+            var terminal = Ligado(typeof(DoseViewModel));
+            var (dose, execucao) = terminal.Abrir<DoseViewModel>();
+
+            dose.EnumDose = EnumDose.Dose2;
+            dose.ComandoDose.Execute(null);
+            dose.BtnConfirmar.Execute(null);
+            await execucao;
+            terminal.Maquina.Velocidade = 10f;
+            terminal.Fertil.ComandoAlterarStatus.Execute(null);
+
+            Assert.True(dose.DoseDoisSelecionado);
+            Assert.Equal(200f, terminal.Fertil.ComandoAtual.DoseProduto1);
+            Assert.Equal(200f, terminal.Fertil.Indicadores.DoseAplicadaProduto1.Value, 2);
+        }
+
+        [Fact]
+        public async Task VelocidadeDeTrabalhoEGuardadaERelida()
+        {
+            var terminal = Ligado(typeof(ConfigurarVelocidadeDeTrabalhoViewModel));
+            var (tela, execucao) = terminal.Abrir<ConfigurarVelocidadeDeTrabalhoViewModel>();
+            tela.NumVelocidadeTeoricaDeTrabalho = 8.5f;
+            tela.BtnConfirmar.Execute(null);
+            await execucao;
+
+            tela.NumVelocidadeTeoricaDeTrabalho = 0f;
+            terminal.Abrir<ConfigurarVelocidadeDeTrabalhoViewModel>();
+
+            Assert.Equal(8.5f, tela.NumVelocidadeTeoricaDeTrabalho);
+        }
+
+        [Fact]
+        public async Task NivelDeAlarmeDoTanqueEGuardadoNoControlador()
+        {
+            var terminal = Ligado(typeof(ConfigurarTanqueProdutoViewModel));
+            var (tela, execucao) = terminal.Abrir<ConfigurarTanqueProdutoViewModel>();
+            tela.NumProdutoNivelDeAlarme = 800f;
+            tela.BtnConfirmar.Execute(null);
+            await execucao;
+
+            var guardado = await RepositorioDispositivoControlandoFertil.Obter(terminal.Bus, terminal.Sessao.Identidade.IdentidadeDispositivo, terminal.Sessao.Identidade.IdentidadeDispositivo, IdentidadeTipoControladorFertil.Fertil);
+
+            Assert.True(guardado.TryGetValue(out var dispositivo, out _));
+            Assert.Equal(800f, dispositivo.Parametros.NivelAlarmeTanqueProdutoUm);
+        }
+
+        [Fact]
+        public async Task EncherTanqueInformaAQuantidadeAoControlador()
+        {
+            var terminal = Ligado(typeof(EncherTanqueViewModel));
+            var (tela, execucao) = terminal.Abrir<EncherTanqueViewModel>();
+            await tela.TaskCompletarTanque();
+            tela.BtnConfirmar.Execute(null);
+            await execucao;
+
+            terminal.Maquina.Velocidade = 0f;
+
+            Assert.Equal(6500f, terminal.Fertil.Indicadores.QuantidadeProduto1);
+        }
+
+        [Fact]
+        public async Task TesteDeCalibracaoGiraOMotorDaMaquina()
+        {
+            var terminal = Ligado(typeof(TesteDeCalibracaoSecaoViewModel));
+            var (tela, _) = terminal.Abrir<TesteDeCalibracaoSecaoViewModel>();
+
+            var teste = tela.TaskBtnAlertaCalibracao();
+            terminal.ResponderAviso(OpcoesAvisoSistema.Confirmar);
+            await teste;
+
+            Assert.Equal(5000f - 50 * 0.5f, terminal.Fertil.Indicadores.QuantidadeProduto1);
+            Assert.Empty(terminal.Mensagens.Messages);
+        }
+
+        [Theory]
+        [InlineData(1000f, "")]
+        [InlineData(0f, "ParametroInvalido")]
+        public async Task TesteDeRpmMostraORpmAlcancadoOuARecusaDaMaquina(float rpmPedido, string recusa)
+        {
+            var terminal = Ligado(typeof(TesteDeRpmMaximoSecaoViewModel));
+            terminal.Maquina.RpmMaximoMotor = 140f;
+            var (tela, _) = terminal.Abrir<TesteDeRpmMaximoSecaoViewModel>();
+            tela.TesteRpmMaximo = rpmPedido;
+
+            var teste = tela.TaskBtnAlertaRpm();
+            terminal.ResponderAviso(OpcoesAvisoSistema.Confirmar);
+            await teste;
+
+            if (recusa.Length == 0)
+            {
+                Assert.Equal(140f, tela.TesteRpmReal);
+                Assert.Empty(terminal.Mensagens.Messages);
+            }
+            else
+            {
+                Assert.Contains(terminal.Mensagens.Messages, m => m.Contains(recusa) && m.Contains("Teste RPM Maximo"));
+            }
+        }
+
+        [Fact]
+        public void AvaliacaoDaCalibracaoPreencheATabelaDeDoses()
+        {
+            var terminal = Ligado(typeof(AvaliarCalibracaoSecaoViewModel));
+            var (tela, _) = terminal.Abrir<AvaliarCalibracaoSecaoViewModel>();
+
+            Assert.Equal(new[] { "7", "8", "9", "10", "11", "12", "13" }, tela.ListadeAvaliarCalibracaoDataGrid.Select(l => l.Velocidade));
+            var aDez = tela.ListadeAvaliarCalibracaoDataGrid.Single(l => l.Velocidade == "10");
+            Assert.Equal(300f.ToString(), aDez.Maxima);
+            Assert.Equal(12.5f.ToString(), aDez.Minima);
+        }
+
+        [Fact]
+        public void TelaDeAlarmesListaOsAlarmesDaMaquina()
+        {
+            var terminal = Ligado(typeof(AlarmeViewModel));
+            terminal.Fertil.ComandoAtual.DoseProduto1 = 5000f;
+            terminal.Fertil.ComandoAlterarComando.Execute(null);
+            terminal.Maquina.Velocidade = 10f;
+            terminal.Fertil.ComandoAlterarStatus.Execute(null);
+
+            var (tela, _) = terminal.Abrir<AlarmeViewModel>();
+
+            var alarme = Assert.Single(tela.ItemsTabelaConfiguracao);
+            Assert.StartsWith("Dose acima da capacidade", alarme.Nome);
+            Assert.Equal(5000f, alarme.Valor);
+            Assert.Equal(alarme.Nome, Assert.Single(tela.Ultimos).Nome);
+        }
+    }
+}
