@@ -10,6 +10,7 @@ using Solribex.Framework.Modelo.Consulta;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.DispositivosAplicativo;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.Aplicativos;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloBase.DispositivosControlando;
+using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloBase.TiposAplicacao;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.Indicadores;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposAplicacao;
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
@@ -30,13 +31,13 @@ using Solribex.Mathematics.Model.TimeDate;
 
 namespace Solribex.Maquina
 {
-    public sealed class MaquinaSimulada
+    public sealed partial class MaquinaSimulada
     {
         private readonly Bus bus;
         private readonly object trava = new object();
         private readonly Dictionary<(IdentidadeDispositivo, Type), ParametrosAplicativo> aplicativos = new Dictionary<(IdentidadeDispositivo, Type), ParametrosAplicativo>();
         private readonly Dictionary<IdentidadeDispositivoControlando, ParametroTipoAplicacaoFertil> parametrosFertil = new Dictionary<IdentidadeDispositivoControlando, ParametroTipoAplicacaoFertil>();
-        private readonly Dictionary<IdentidadeDispositivoControlando, EstadoFertil> controladores = new Dictionary<IdentidadeDispositivoControlando, EstadoFertil>();
+        private readonly Dictionary<IdentidadeDispositivoControlando, EstadoControlador> controladores = new Dictionary<IdentidadeDispositivoControlando, EstadoControlador>();
         private readonly List<Alarme> alarmes = new List<Alarme>();
         private float velocidade;
 
@@ -48,13 +49,14 @@ namespace Solribex.Maquina
             bus.RegisterHandler<InicializarControlador, Result<Controlador, AvisosControlador>>(m => Task.FromResult(Inicializar(m.Identidade)));
             bus.RegisterHandler<FinalizarControlador, AvisosControlador>(Finalizar);
             bus.RegisterHandler<AlterarStatusControlador, AvisosControlador>(m => NoControlador(m.Identidade, e => e.Aplicando = m.Aplicando));
-            bus.RegisterHandler<AlterarComandoControladorFertil, AvisosControlador>(m => NoControlador(m.Identidade, e => e.Comando = m.Comando));
-            bus.RegisterHandler<AlterarQuantidadeProdutoFertil, AvisosControlador>(m => NoControlador(m.Identidade, e => e.Quantidade = Math.Max(0f, m.Quantidade)));
+            bus.RegisterHandler<AlterarComandoControladorFertil, AvisosControlador>(m => NoControladorFertil(m.Identidade, e => e.Comando = m.Comando));
+            bus.RegisterHandler<AlterarQuantidadeProdutoFertil, AvisosControlador>(m => NoControladorFertil(m.Identidade, e => e.Quantidade = Math.Max(0f, m.Quantidade)));
             bus.RegisterHandler<AlterarParametrosControladorFertil, AvisosControlador>(AlterarParametros);
             bus.RegisterHandler<ComandoFertilPeso, AvisosControlador>(TestePeso);
             bus.RegisterHandler<ComandoFertilRPM, AvisosControlador>(TesteRpm);
             bus.RegisterHandler<ObterTabelaDoseMinimaMaxima, Result<TabelaDoseMinimaMaxima, AvisosControlador>>(m => Task.FromResult(TabelaDose(m)));
             bus.RegisterHandler<ObterTodosAlarmesTipoAplicacao, Result<PaginaResultado<Alarme>, AvisosAlarme>>(m => Task.FromResult(ObterAlarmes(m)));
+            RegistrarVeiculo();
             bus.RegisterHandler<AlterarSensorPosicaoPrecisoSerial, AvisosComponenteSimulado>(m => Task.FromResult(string.IsNullOrWhiteSpace(m.Porta) || m.Baudrate == 0 ? AvisosComponenteSimulado.PortaInvalida : AvisosComponenteSimulado.Ok));
         }
 
@@ -107,7 +109,7 @@ namespace Solribex.Maquina
 
         public void RegistrarAlarme(string nome, float valor)
         {
-            var alarme = new Alarme(Cadastro.DominioControlador.Mensagens.ModuloBase.TiposAplicacao.FabricaIdentidadeTipoAplicacao.Fertil, nome, new CoarseSolribexEpochDateTime(DateTime.Now), Posicao, valor);
+            var alarme = new Alarme(FabricaIdentidadeTipoAplicacao.Fertil, nome, new CoarseSolribexEpochDateTime(DateTime.Now), Posicao, valor);
             lock (trava)
                 alarmes.Add(alarme);
             bus.Publish(alarme).Wait();
@@ -162,12 +164,12 @@ namespace Solribex.Maquina
         private Result<Controlador, AvisosControlador> Inicializar(IdentidadeDispositivoControlando identidade)
         {
             Parametros(identidade);
-            EstadoFertil estado;
+            EstadoControlador estado;
             lock (trava)
             {
                 if (controladores.ContainsKey(identidade))
                     return AvisosControlador.ControladorJaInicializado;
-                estado = new EstadoFertil(identidade, CapacidadeTanque);
+                estado = identidade.IdentidadeTipoControlador.IdentidadeTipoAplicacao == FabricaIdentidadeTipoAplicacao.Fertil ? new EstadoFertil(identidade, CapacidadeTanque) : new EstadoControlador(identidade);
                 controladores[identidade] = estado;
             }
 
@@ -184,13 +186,18 @@ namespace Solribex.Maquina
             return AvisosControlador.Ok;
         }
 
-        private Task<AvisosControlador> NoControlador(IdentidadeDispositivoControlando identidade, Action<EstadoFertil> alterar)
+        private Task<AvisosControlador> NoControladorFertil(IdentidadeDispositivoControlando identidade, Action<EstadoFertil> alterar)
+            => NoControlador(identidade, e => alterar((EstadoFertil)e), e => e is EstadoFertil);
+
+        private Task<AvisosControlador> NoControlador(IdentidadeDispositivoControlando identidade, Action<EstadoControlador> alterar, Func<EstadoControlador, bool> aceita = null)
         {
-            EstadoFertil estado;
+            EstadoControlador estado;
             lock (trava)
                 controladores.TryGetValue(identidade, out estado);
             if (estado == null)
                 return Task.FromResult(AvisosControlador.ControladorNaoInicializado);
+            if (aceita != null && !aceita(estado))
+                return Task.FromResult(AvisosControlador.ParametroInvalido);
             alterar(estado);
             Atualizar(estado);
             return Task.FromResult(AvisosControlador.Ok);
@@ -212,7 +219,7 @@ namespace Solribex.Maquina
             if (mensagem.Rpm <= 0f || mensagem.Voltas <= 0)
                 return Task.FromResult(AvisosControlador.ParametroInvalido);
             var calibracao = Parametros(mensagem.Identidade).CalibracaoProdutoUm.GetValueOrDefault();
-            return NoControlador(mensagem.Identidade, e =>
+            return NoControladorFertil(mensagem.Identidade, e =>
             {
                 e.Quantidade = Math.Max(0f, e.Quantidade - mensagem.Voltas * calibracao);
                 e.VoltasTeste += mensagem.Voltas;
@@ -223,7 +230,7 @@ namespace Solribex.Maquina
         {
             if (mensagem.Rpm <= 0f)
                 return Task.FromResult(AvisosControlador.ParametroInvalido);
-            return NoControlador(mensagem.Identidade, e => Parametros(mensagem.Identidade).RpmLimiteMaximoP1 = Math.Min(mensagem.Rpm, RpmMaximoMotor));
+            return NoControladorFertil(mensagem.Identidade, e => Parametros(mensagem.Identidade).RpmLimiteMaximoP1 = Math.Min(mensagem.Rpm, RpmMaximoMotor));
         }
 
         private Result<TabelaDoseMinimaMaxima, AvisosControlador> TabelaDose(ObterTabelaDoseMinimaMaxima mensagem)
@@ -256,7 +263,7 @@ namespace Solribex.Maquina
         private List<EstadoFertil> Estados()
         {
             lock (trava)
-                return controladores.Values.ToList();
+                return controladores.Values.OfType<EstadoFertil>().ToList();
         }
 
         private void AtualizarTodos()
@@ -266,8 +273,10 @@ namespace Solribex.Maquina
         }
 
         /// <summary>Works out the motor speed and the dose applied, and reports them.</summary>
-        private void Atualizar(EstadoFertil estado)
+        private void Atualizar(EstadoControlador controlador)
         {
+            if (controlador is not EstadoFertil estado)
+                return;
             var parametros = Parametros(estado.Identidade);
             float calibracao = parametros.CalibracaoProdutoUm.GetValueOrDefault();
             float largura = Largura();
@@ -289,17 +298,25 @@ namespace Solribex.Maquina
             bus.Publish(new IndicadoresFertilAlterados(estado.Identidade, dose, velocidade, estado.Area, estado.Quantidade, rotacao, estado.Aplicando)).Wait();
         }
 
-        private sealed class EstadoFertil
+        private class EstadoControlador
         {
-            public EstadoFertil(IdentidadeDispositivoControlando identidade, float quantidade)
+            public EstadoControlador(IdentidadeDispositivoControlando identidade)
             {
                 Identidade = identidade;
-                Quantidade = quantidade;
             }
 
             public IdentidadeDispositivoControlando Identidade { get; }
 
             public bool Aplicando { get; set; }
+        }
+
+        private sealed class EstadoFertil : EstadoControlador
+        {
+            public EstadoFertil(IdentidadeDispositivoControlando identidade, float quantidade)
+                : base(identidade)
+            {
+                Quantidade = quantidade;
+            }
 
             public ComandoControladorFertil Comando { get; set; } = new ComandoControladorFertil();
 

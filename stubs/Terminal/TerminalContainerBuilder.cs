@@ -10,6 +10,8 @@ using Solribex.Framework.Infraestrutura.Native;
 using Solribex.Infraestrutura.Dependency;
 using Solribex.Maquina;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
+using Solribex.Maquina.Controladores.ModeloAplicacao.Pulverizacao;
+using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
 using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDoDispositivo.Dados;
 using Solribex.Presentation.View;
 
@@ -35,6 +37,9 @@ namespace Solribex.Terminal
                 CreateSingleton<SerialPortFactory>(),
                 CreateSingleton<ModeloApresentacaoAvisoSistema>(),
                 CreateSingleton<ModeloAplicacaoControladorFertilMotorHidraulico>(),
+                CreateSingleton<ModeloAplicacaoControladorVeiculoGuia>(),
+                CreateSingleton<ModeloAplicacaoControladorVeiculoNenhum>(),
+                CreateSingleton<ModeloAplicacaoControladorPulverizacaoNenhum>(),
             }.WithAbstractions())
             {
                 yield return registro;

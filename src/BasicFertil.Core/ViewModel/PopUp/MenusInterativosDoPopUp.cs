@@ -5,9 +5,9 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste;
-using Solribex.Aplicacao.Fertil.ModeloApresentacao.Aplicativos.Fertil.DadosInterface;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View;
+using UseCase = Solribex.Presentation.View.UseCase;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 {

@@ -40,7 +40,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         public void ApagarLinhaCurvaSelecionadaGerenciarAb(string selectedLine)
         {
             if (!TipoDeLinhaCurva.Contains(selectedLine)) return;
-            TipoDeLinhaCurva.RemoveAt(TipoDeLinhaCurva.IndexOf(selectedLine));
+            ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.Remove(selectedLine);
         }
 
         public void LinhaSelecionadaCurvaPopUp(string selectedLineCurve)

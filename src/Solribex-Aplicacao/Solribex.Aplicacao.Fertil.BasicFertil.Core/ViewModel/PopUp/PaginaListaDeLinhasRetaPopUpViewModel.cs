@@ -41,7 +41,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         public void ApagarLinhaRetaSelecionadaGerenciarAb(string selectedLine)
         {
             if (!TipoDeLinhaReta.Contains(selectedLine)) return;
-            TipoDeLinhaReta.RemoveAt(TipoDeLinhaReta.IndexOf(selectedLine));
+            ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.Remove(selectedLine);
         }
 
         public void LinhaSelecionadaPopUp(string selectedLine)

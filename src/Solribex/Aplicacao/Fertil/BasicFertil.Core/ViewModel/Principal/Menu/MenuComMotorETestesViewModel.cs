@@ -19,7 +19,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.Menu
     {
       this.MenusInterativosDoPopUp = menusInterativosDoPopUp;
       this.fabricaTesteRpmMaximo = fabricaTesteRpmMaximo;
+      this.ComandoBtnTesteRpmMaximo = new SynchronizedCommand(TaskBtnTesteRpmMaximo, SynchronizationBehavior.Exclusive, true);
     }
+
+    public SynchronizedCommand ComandoBtnTesteRpmMaximo { get; }
 
     public MenusInterativosDoPopUp MenusInterativosDoPopUp
     {
