@@ -74,14 +74,15 @@ namespace Solribex.Domain.Application.Messaging
         public IDisposable RegisterEventHandler<T>(TransientEventMessageHandler<T> handler)
             => RegisterEventHandler(handler.Handler);
 
-        /// <summary>Hands the event to every handler registered for its type.</summary>
-        public async Task Publish<T>(T evento)
+        /// <summary>Hands the event to every handler registered for its type; the publisher does not wait for them.</summary>
+        public Task Publish<T>(T evento)
         {
             List<Func<object, CancellationToken, Task>> destinos;
             lock (eventos)
                 destinos = eventos.Where(e => e.Tipo.IsInstanceOfType(evento)).Select(e => e.Tratar).ToList();
             foreach (var tratar in destinos)
-                await tratar(evento, CancellationToken.None);
+                _ = tratar(evento, CancellationToken.None);
+            return Task.CompletedTask;
         }
 
         private sealed class Registro : IDisposable

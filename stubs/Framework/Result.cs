@@ -23,6 +23,8 @@ namespace Solribex
 
         public TAvisos Avisos { get; }
 
+        public bool IsError => !temValor;
+
         public bool TryGetValue(out T valor, out TAvisos avisos)
         {
             valor = Valor;

@@ -11,8 +11,9 @@ namespace Solribex.Maquina.Mensagens.ModuloControlador.Alarmes.Dados
 {
     public class Alarme
     {
-        public Alarme(IdentidadeTipoAplicacao identidadeTipoAplicacao, string nome, CoarseSolribexEpochDateTime dataHora, Position2D posicao, float valor)
+        public Alarme(IdentidadeTipoAplicacao identidadeTipoAplicacao, string nome, CoarseSolribexEpochDateTime dataHora, Position2D posicao, float valor, bool critico)
         {
+            Critico = critico;
             IdentidadeTipoAplicacao = identidadeTipoAplicacao;
             Nome = nome;
             DataHora = dataHora;
@@ -29,6 +30,9 @@ namespace Solribex.Maquina.Mensagens.ModuloControlador.Alarmes.Dados
         public Position2D Posicao { get; }
 
         public float Valor { get; }
+
+        /// <summary>The operator must act at once.</summary>
+        public bool Critico { get; }
     }
 }
 

@@ -7,6 +7,7 @@ using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposA
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
 using Solribex.Maquina.Controladores.Mensagens.ModuloFertil.Controle;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.Dispositivos.Dados;
+using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados;
 using Solribex.Mathematics.Model.Dimensions.Speed;
 
@@ -57,14 +58,18 @@ namespace Solribex.Maquina.Controladores.Mensagens.Controladores
         public ConfiguracaoControlador ConfiguracaoControlador { get; }
     }
 
+    /// <summary>Starts a controller for the work in progress.</summary>
     public sealed class InicializarControlador : IMessage<Result<Controlador, AvisosControlador>>
     {
-        public InicializarControlador(IdentidadeDispositivoControlando identidade)
+        public InicializarControlador(IdentidadeDispositivoControlando identidade, IdentidadeTrabalho identidadeTrabalho)
         {
             Identidade = identidade;
+            IdentidadeTrabalho = identidadeTrabalho;
         }
 
         public IdentidadeDispositivoControlando Identidade { get; }
+
+        public IdentidadeTrabalho IdentidadeTrabalho { get; }
     }
 
     public sealed class FinalizarControlador : IMessage<AvisosControlador>

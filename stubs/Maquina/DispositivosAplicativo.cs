@@ -119,3 +119,24 @@ namespace Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizac
     {
     }
 }
+
+namespace Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.Aplicativos
+{
+    public class ParametrosAplicativoVeiculo : ParametrosAplicativo
+    {
+        public string Porta { get; set; }
+
+        public int? Baudrate { get; set; }
+
+        public TipoSensorPosicao? TipoAntena { get; set; }
+    }
+}
+
+namespace Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.DispositivoAplicativos
+{
+    using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.Aplicativos;
+
+    public sealed class RepositorioDispositivoAplicativoVeiculo : RepositorioDispositivoAplicativo<ParametrosAplicativoVeiculo>
+    {
+    }
+}

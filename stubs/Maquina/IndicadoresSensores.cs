@@ -1,7 +1,9 @@
 // Stand-in for the fertiliser controller's indicators and sensors as the device reports them.
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados;
+using Solribex.Mathematics.Model.Geographic;
 
 namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.Indicadores
 {
@@ -38,9 +40,11 @@ namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.In
     /// <summary>Raised by the device when a controller's indicators or sensors change.</summary>
     public sealed class IndicadoresFertilAlterados
     {
-        public IndicadoresFertilAlterados(IdentidadeDispositivoControlando identidade, float? doseAplicada, float? velocidade, float? area, float? quantidade, float? rotacao, bool? aplicando)
+        public IndicadoresFertilAlterados(IdentidadeDispositivoControlando identidade, IdentidadeTrabalho identidadeTrabalho, Position2D posicao, float? doseAplicada, float? velocidade, float? area, float? quantidade, float? rotacao, bool? aplicando)
         {
             Identidade = identidade;
+            IdentidadeTrabalho = identidadeTrabalho;
+            Posicao = posicao;
             DoseAplicada = doseAplicada;
             Velocidade = velocidade;
             Area = area;
@@ -50,6 +54,12 @@ namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.In
         }
 
         public IdentidadeDispositivoControlando Identidade { get; }
+
+        /// <summary>The work the controller was started for.</summary>
+        public IdentidadeTrabalho IdentidadeTrabalho { get; }
+
+        /// <summary>Where the vehicle was.</summary>
+        public Position2D Posicao { get; }
 
         public float? DoseAplicada { get; }
 

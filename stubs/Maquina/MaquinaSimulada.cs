@@ -20,6 +20,8 @@ using Solribex.Maquina.Controladores.Mensagens.ModuloFertil.Controle;
 using Solribex.Maquina.Embarcado.Componentes.Mensagens.ModuloSimulado;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.Dispositivos.Dados;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.DispositivosAplicativo;
+using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos;
+using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes;
 using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando;
@@ -39,14 +41,16 @@ namespace Solribex.Maquina
         private readonly Dictionary<IdentidadeDispositivoControlando, ParametroTipoAplicacaoFertil> parametrosFertil = new Dictionary<IdentidadeDispositivoControlando, ParametroTipoAplicacaoFertil>();
         private readonly Dictionary<IdentidadeDispositivoControlando, EstadoControlador> controladores = new Dictionary<IdentidadeDispositivoControlando, EstadoControlador>();
         private readonly List<Alarme> alarmes = new List<Alarme>();
+        private readonly Dictionary<IdentidadeTrabalho, Trabalho> trabalhos = new Dictionary<IdentidadeTrabalho, Trabalho>();
         private float velocidade;
 
         public MaquinaSimulada(Bus bus)
         {
             this.bus = bus;
             RegistrarAplicativo<ParametrosAplicativoFertilizacao>();
+            RegistrarAplicativo<Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.Aplicativos.ParametrosAplicativoVeiculo>();
             bus.RegisterHandler<ObterDispositivoControlandoFertil, Result<DispositivoControlando<ParametroTipoAplicacaoFertil>, AvisosDispositivoControlando>>(m => Task.FromResult(ObterDispositivoControlando(m.Identidade)));
-            bus.RegisterHandler<InicializarControlador, Result<Controlador, AvisosControlador>>(m => Task.FromResult(Inicializar(m.Identidade)));
+            bus.RegisterHandler<InicializarControlador, Result<Controlador, AvisosControlador>>(m => Task.FromResult(Inicializar(m.Identidade, m.IdentidadeTrabalho)));
             bus.RegisterHandler<FinalizarControlador, AvisosControlador>(Finalizar);
             bus.RegisterHandler<AlterarStatusControlador, AvisosControlador>(m => NoControlador(m.Identidade, e => e.Aplicando = m.Aplicando));
             bus.RegisterHandler<AlterarComandoControladorFertil, AvisosControlador>(m => NoControladorFertil(m.Identidade, e => e.Comando = m.Comando));
@@ -57,6 +61,13 @@ namespace Solribex.Maquina
             bus.RegisterHandler<ObterTabelaDoseMinimaMaxima, Result<TabelaDoseMinimaMaxima, AvisosControlador>>(m => Task.FromResult(TabelaDose(m)));
             bus.RegisterHandler<ObterTodosAlarmesTipoAplicacao, Result<PaginaResultado<Alarme>, AvisosAlarme>>(m => Task.FromResult(ObterAlarmes(m)));
             RegistrarVeiculo();
+            RegistrarPosicao();
+            new RegistroDeTelemetria(bus);
+            bus.RegisterHandler<ObterTrabalho, Result<Trabalho, AvisosTrabalho>>(m =>
+            {
+                lock (trava)
+                    return Task.FromResult(trabalhos.TryGetValue(m.IdentidadeTrabalho, out var trabalho) ? new Result<Trabalho, AvisosTrabalho>(trabalho) : AvisosTrabalho.TrabalhoNaoEncontrado);
+            });
             bus.RegisterHandler<AlterarSensorPosicaoPrecisoSerial, AvisosComponenteSimulado>(m => Task.FromResult(string.IsNullOrWhiteSpace(m.Porta) || m.Baudrate == 0 ? AvisosComponenteSimulado.PortaInvalida : AvisosComponenteSimulado.Ok));
         }
 
@@ -90,6 +101,7 @@ namespace Solribex.Maquina
         /// <summary>Lets the given time pass: applying controllers use product and cover area.</summary>
         public void Avancar(TimeSpan intervalo)
         {
+            Mover(intervalo);
             foreach (var estado in Estados())
             {
                 var parametros = Parametros(estado.Identidade);
@@ -101,15 +113,22 @@ namespace Solribex.Maquina
 
                 bool nivelBaixo = estado.Quantidade < parametros.NivelAlarmeTanqueProdutoUm.GetValueOrDefault();
                 if (nivelBaixo && !estado.AlarmeNivel)
-                    RegistrarAlarme("Nível baixo no tanque do produto 1", estado.Quantidade);
+                    RegistrarAlarme("Nível baixo no tanque do produto 1", estado.Quantidade, true);
                 estado.AlarmeNivel = nivelBaixo;
                 Atualizar(estado);
             }
         }
 
-        public void RegistrarAlarme(string nome, float valor)
+        /// <summary>Keeps a work (field) on the device.</summary>
+        public void CadastrarTrabalho(Trabalho trabalho)
         {
-            var alarme = new Alarme(FabricaIdentidadeTipoAplicacao.Fertil, nome, new CoarseSolribexEpochDateTime(DateTime.Now), Posicao, valor);
+            lock (trava)
+                trabalhos[trabalho.Identidade] = trabalho;
+        }
+
+        public void RegistrarAlarme(string nome, float valor, bool critico = false)
+        {
+            var alarme = new Alarme(FabricaIdentidadeTipoAplicacao.Fertil, nome, new CoarseSolribexEpochDateTime(DateTime.Now), Posicao, valor, critico);
             lock (trava)
                 alarmes.Add(alarme);
             bus.Publish(alarme).Wait();
@@ -161,7 +180,7 @@ namespace Solribex.Maquina
             return new DispositivoControlando<ParametroTipoAplicacaoFertil>(identidade, Parametros(identidade).Clone(), Secoes);
         }
 
-        private Result<Controlador, AvisosControlador> Inicializar(IdentidadeDispositivoControlando identidade)
+        private Result<Controlador, AvisosControlador> Inicializar(IdentidadeDispositivoControlando identidade, IdentidadeTrabalho trabalho)
         {
             Parametros(identidade);
             EstadoControlador estado;
@@ -169,7 +188,7 @@ namespace Solribex.Maquina
             {
                 if (controladores.ContainsKey(identidade))
                     return AvisosControlador.ControladorJaInicializado;
-                estado = identidade.IdentidadeTipoControlador.IdentidadeTipoAplicacao == FabricaIdentidadeTipoAplicacao.Fertil ? new EstadoFertil(identidade, CapacidadeTanque) : new EstadoControlador(identidade);
+                estado = identidade.IdentidadeTipoControlador.IdentidadeTipoAplicacao == FabricaIdentidadeTipoAplicacao.Fertil ? new EstadoFertil(identidade, trabalho, CapacidadeTanque) : new EstadoControlador(identidade, trabalho);
                 controladores[identidade] = estado;
             }
 
@@ -295,25 +314,28 @@ namespace Solribex.Maquina
                 RegistrarAlarme("Dose acima da capacidade do motor do produto 1", estado.Comando.DoseProduto1);
             estado.AlarmeDose = acimaDoLimite;
             estado.Rotacao = rotacao;
-            bus.Publish(new IndicadoresFertilAlterados(estado.Identidade, dose, velocidade, estado.Area, estado.Quantidade, rotacao, estado.Aplicando)).Wait();
+            bus.Publish(new IndicadoresFertilAlterados(estado.Identidade, estado.Trabalho, Posicao, dose, velocidade, estado.Area, estado.Quantidade, rotacao, estado.Aplicando)).Wait();
         }
 
         private class EstadoControlador
         {
-            public EstadoControlador(IdentidadeDispositivoControlando identidade)
+            public EstadoControlador(IdentidadeDispositivoControlando identidade, IdentidadeTrabalho trabalho)
             {
                 Identidade = identidade;
+                Trabalho = trabalho;
             }
 
             public IdentidadeDispositivoControlando Identidade { get; }
+
+            public IdentidadeTrabalho Trabalho { get; }
 
             public bool Aplicando { get; set; }
         }
 
         private sealed class EstadoFertil : EstadoControlador
         {
-            public EstadoFertil(IdentidadeDispositivoControlando identidade, float quantidade)
-                : base(identidade)
+            public EstadoFertil(IdentidadeDispositivoControlando identidade, IdentidadeTrabalho trabalho, float quantidade)
+                : base(identidade, trabalho)
             {
                 Quantidade = quantidade;
             }

@@ -15,6 +15,8 @@ using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposC
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
 using Solribex.Maquina.Controladores.Mensagens.ModuloFertil.Controle;
 using Solribex.Maquina.Controladores.ModeloAplicacao;
+using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos;
+using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.TiposControlador.Dados;
 using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDoDispositivo.Dados;
@@ -64,7 +66,7 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao
 
         private async Task Inicializar()
         {
-            var resultado = await Bus.Send(new InicializarControlador(Identidade));
+            var resultado = await Bus.Send(new InicializarControlador(Identidade, SessaoDoDispositivo.IdentidadeTrabalho));
             if (!resultado.TryGetValue(out var iniciado, out var aviso))
             {
                 UltimoAviso = aviso;
@@ -136,6 +138,9 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
             Indicadores.PropertyChanged += AoAlterarIndicadorPelaAplicacao;
         }
 
+        /// <summary>The work in progress, as the device keeps it.</summary>
+        public Trabalho TrabalhoSelecionado { get; private set; }
+
         public ParametroTipoAplicacaoFertil Parametros { get; private set; }
 
         public ParametroTipoAplicacaoFertil ParametrosEditavel { get; private set; }
@@ -158,6 +163,12 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
                 ParametrosEditavel = dispositivo.Parametros.Clone();
                 OnPropertyChanged(nameof(Parametros));
                 OnPropertyChanged(nameof(ParametrosEditavel));
+            }
+
+            if ((await Bus.Send(new ObterTrabalho(SessaoDoDispositivo.Identidade.IdentidadeDispositivo, SessaoDoDispositivo.IdentidadeTrabalho))).TryGetValue(out var trabalho, out _))
+            {
+                TrabalhoSelecionado = trabalho;
+                OnPropertyChanged(nameof(TrabalhoSelecionado));
             }
 
             await Bus.Send(new AlterarComandoControladorFertil(Identidade, ComandoAtual.Clone()));

@@ -60,3 +60,44 @@ namespace Solribex.Maquina.Embarcado.Componentes.Mensagens.ModuloSimulado
         public TipoSensorPosicao Tipo { get; }
     }
 }
+
+namespace Solribex.Maquina.Embarcado.Componentes.Mensagens.ModuloSimulado.ModuloBasico
+{
+    /// <summary>Drives the position sensor from a file of positions ("east;north" in metres, one a line); an empty
+    /// name drives it straight ahead from where the vehicle is. The number is the time between positions (ms).</summary>
+    public sealed class AlterarSensorPosicaoArquivo : IMessage<AvisosComponenteSimulado>
+    {
+        public AlterarSensorPosicaoArquivo(IdentidadeDispositivo identidadeDispositivo, int periodo, string arquivo)
+        {
+            IdentidadeDispositivo = identidadeDispositivo;
+            Periodo = periodo;
+            Arquivo = arquivo;
+        }
+
+        public IdentidadeDispositivo IdentidadeDispositivo { get; }
+
+        public int Periodo { get; }
+
+        public string Arquivo { get; }
+    }
+
+    /// <summary>Drives the position sensor from a FlightGear simulator at the given address.</summary>
+    public sealed class AlterarSensorPosicaoFligthGear : IMessage<AvisosComponenteSimulado>
+    {
+        public AlterarSensorPosicaoFligthGear(IdentidadeDispositivo identidadeDispositivo, bool inicializar, string ip, bool preciso)
+        {
+            IdentidadeDispositivo = identidadeDispositivo;
+            Inicializar = inicializar;
+            Ip = ip;
+            Preciso = preciso;
+        }
+
+        public IdentidadeDispositivo IdentidadeDispositivo { get; }
+
+        public bool Inicializar { get; }
+
+        public string Ip { get; }
+
+        public bool Preciso { get; }
+    }
+}

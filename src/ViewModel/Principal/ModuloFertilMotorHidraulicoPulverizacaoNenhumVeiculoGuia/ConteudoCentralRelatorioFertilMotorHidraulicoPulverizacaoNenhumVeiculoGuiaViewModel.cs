@@ -117,7 +117,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private ObservableCollection<ColecaoTelemetriaContinua> telemetriasContinuas;
+        private ObservableCollection<ColecaoTelemetriaContinua> telemetriasContinuas = new ObservableCollection<ColecaoTelemetriaContinua>();
         public ObservableCollection<ColecaoTelemetriaContinua> TelemetriasContinuas
         {
             get => telemetriasContinuas;
@@ -131,7 +131,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private ObservableCollection<ColecaoTelemetriaContinuaResumida> telemetriasContinuasResumidas;
+        private ObservableCollection<ColecaoTelemetriaContinuaResumida> telemetriasContinuasResumidas = new ObservableCollection<ColecaoTelemetriaContinuaResumida>();
         public ObservableCollection<ColecaoTelemetriaContinuaResumida> TelemetriasContinuasResumidas
         {
             get => telemetriasContinuasResumidas;
@@ -145,7 +145,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private ObservableCollection<ColecaoTelemetriaIntermitente>? telemetriasIntermitentes;
+        private ObservableCollection<ColecaoTelemetriaIntermitente>? telemetriasIntermitentes = new ObservableCollection<ColecaoTelemetriaIntermitente>();
         public ObservableCollection<ColecaoTelemetriaIntermitente>? TelemetriasIntermitentes
         {
             get => telemetriasIntermitentes;
@@ -159,7 +159,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private ObservableCollection<ColecaoTelemetriaIntermitenteResumida>? telemetriasIntermitentesResumidas;
+        private ObservableCollection<ColecaoTelemetriaIntermitenteResumida>? telemetriasIntermitentesResumidas = new ObservableCollection<ColecaoTelemetriaIntermitenteResumida>();
         public ObservableCollection<ColecaoTelemetriaIntermitenteResumida>? TelemetriasIntermitentesResumidas
         {
             get => telemetriasIntermitentesResumidas;
@@ -173,7 +173,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private ObservableCollection<ColecaoTelemetriaPontual>? telemetriasPontuais;
+        private ObservableCollection<ColecaoTelemetriaPontual>? telemetriasPontuais = new ObservableCollection<ColecaoTelemetriaPontual>();
         public ObservableCollection<ColecaoTelemetriaPontual>? TelemetriasPontuais
         {
             get => telemetriasPontuais;
@@ -187,7 +187,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private ObservableCollection<ColecaoTelemetriaPontualResumida>? telemetriasPontuaisResumidas;
+        private ObservableCollection<ColecaoTelemetriaPontualResumida>? telemetriasPontuaisResumidas = new ObservableCollection<ColecaoTelemetriaPontualResumida>();
         public ObservableCollection<ColecaoTelemetriaPontualResumida>? TelemetriasPontuaisResumidas
         {
             get => telemetriasPontuaisResumidas;
@@ -221,7 +221,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
                 foreach (var prop in props)
                 {
-                    listaIndicadores.Add(new Indicador(prop.Name, prop.GetValue(valorIndicador, null) is null ? "0" : (string)prop.GetValue(valorIndicador, null)));
+                    listaIndicadores.Add(new Indicador(prop.Name, prop.GetValue(valorIndicador, null) is null ? "0" : prop.GetValue(valorIndicador, null).ToString()));
                 }
                 return listaIndicadores;
             }

@@ -9,14 +9,12 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.Enums;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Seletor;
 using Solribex.Aplicacao.Login.Apresentacao.GerenciamentoTrabalho.PainelDeControle;
 using Solribex.Aplicacao.Login.Apresentacao.Login.PainelDeControle;
 using Solribex.Framework.Aplicacao;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Maquina.Controladores.Mensagens;
 using Solribex.Maquina.Controladores.Mensagens.Controladores.Eventos;
-using Solribex.Maquina.Controladores.Mensagens.DispositivosTrabalhandoPorAplicacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Pulverizacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
@@ -280,6 +278,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             if (resultado == MessageDialogResult.Yes)
             {
                 ComandoFinalizar.Execute(null);
+                await NavigationController.PopAsync(this).WithSync();
 
                 return;
             }

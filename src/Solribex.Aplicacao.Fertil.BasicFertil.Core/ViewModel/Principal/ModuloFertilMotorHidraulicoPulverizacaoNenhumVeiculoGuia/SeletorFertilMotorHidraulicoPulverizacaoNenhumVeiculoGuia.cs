@@ -9,7 +9,6 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.Enums;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
-using Solribex.Aplicacao.Fertil.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Aplicacao.Login.Apresentacao;
 using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
 using Solribex.Aplicacao.Login.Apresentacao.GerenciamentoTrabalho.PainelDeControle;
@@ -19,7 +18,6 @@ using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.Dispositi
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.Aplicativos;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.DispositivoAplicativos;
 using Solribex.Maquina.Controladores.Mensagens.Controladores.Eventos;
-using Solribex.Maquina.Controladores.Mensagens.DispositivosTrabalhandoPorAplicacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Pulverizacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
@@ -214,9 +212,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             var container = new ImmutableDisposableContainer();
             container.Add(bus.RegisterEventHandler<ControladorFinalizado>(EventoDispositivoControladorFinalizado));
 
-
-            UltimoAlarme.PropertyChanged += UltimoAlarme_PropertyChanged;
-            UltimoAlarmeCritico.PropertyChanged += UltimoAlarmeCritico_CollectionChanged;
 
             disposable?.Dispose();
             disposable = container;
@@ -505,6 +500,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             await base.OnRunStarting(input);
 
             await InicializarSetupArquivo(input);
+            UltimoAlarme.PropertyChanged += UltimoAlarme_PropertyChanged;
+            UltimoAlarmeCritico.PropertyChanged += UltimoAlarmeCritico_CollectionChanged;
             ReiniciarControlador();
 
             return;
@@ -897,6 +894,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
             reiniciarDispositivoTrabalhando = false;
             ModeloAplicacaoControladorFertil.ComandoInicializar.Execute(null);
+            ModeloAplicacaoControladorVeiculoGuia.ComandoInicializar?.Execute(null);
         }
 
         #endregion

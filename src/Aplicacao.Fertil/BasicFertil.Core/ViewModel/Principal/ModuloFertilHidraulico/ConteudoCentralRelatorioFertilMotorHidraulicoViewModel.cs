@@ -9,12 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFertilHidraulico.Operacao;
-using Solribex.Framework.Aplicacao.Apresentacao.Aplicacoes;
-using Solribex.Framework.Aplicacao.Apresentacao.Bindings.Data;
 using Solribex.Framework.Aplicacao.Messaging;
-using Solribex.Framework.BlocoComando;
-using Solribex.Framework.Extensions.Exceptions;
-using Solribex.Framework.Resultados;
 using Solribex.Infraestrutura.Dependency;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.Indicadores;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.Sensores;
@@ -23,42 +18,16 @@ using Solribex.Maquina.Controladores.ModeloAplicacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
-using Solribex.Maquina.Controladores.ModeloCapacidade.ModoCapacidade;
-using Solribex.Maquina.Controladores.ObterNomesParaExibicao;
-using Solribex.Maquina.Controladores.Utilidades;
-using Solribex.Maquina.Enumeradores.Helpers;
-using Solribex.Maquina.Mensagens.ModuloCapacidade.ModosCapacidade.Dados;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.TrabalhosPorAplicacao.Dados;
-using Solribex.Maquina.Mensagens.ModuloControlador.ControladoresNavegacoes.Consultar;
-using Solribex.Maquina.Mensagens.ModuloControlador.ModoEstrategias.Consultar;
-using Solribex.Maquina.Mensagens.ModuloControlador.ModosControles.Consultar;
-using Solribex.Maquina.Mensagens.ModuloControlador.Normalizacoes.Consultar;
-using Solribex.Maquina.Mensagens.ModuloFertil.Injetor;
-using Solribex.Maquina.Mensagens.ModuloFertil.MonitoramentoTelemetrias;
-using Solribex.Maquina.Mensagens.ModuloFertil.Validacao;
-using Solribex.Maquina.Mensagens.ModuloOperacao.Alarmes;
-using Solribex.Maquina.Mensagens.ModuloOperacao.MiolosTrabalho.Dados;
-using Solribex.Maquina.Mensagens.ModuloOperacao.MiolosTrabalho.Visualizar;
-using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDeTrabalho.Dados;
-using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDeTrabalho.Visualizar.MonitoramentoFertil;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua.Visualizar.MonitoramentoFertil;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.Dados;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.Visualizar.MonitoramentoFertil;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasIntermitente;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasIntermitente.Visualizar.MonitoramentoFertil;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasIntermitenteResumida;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasIntermitenteResumida.Visualizar.MonitoramentoFertil;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasPontual;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasPontual.Visualizar.MonitoramentoFertil;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasPontualResumida;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasPontualResumida.Visualizar.MonitoramentoFertil;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TipoOperacoes.Enum;
-using Solribex.Maquina.Mensagens.ModuloSensor.Medidas.Consultar.ValorLitro;
 using Solribex.Mathematics.Model.Drawing;
 using Solribex.Mathematics.Model.GeoMapping;
 using Solribex.Framework.Modelo.Consulta;
-using Solribex.Mathematics.Model.Forms;
 using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasPontual;
 using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasPontualResumida;
 using Solribex.Presentation.View.Components.Seletor;
@@ -67,7 +36,6 @@ using Area = Solribex.Mathematics.Model.Dimensions.Area.Hectare;
 using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasIntermitente;
 using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasIntermitenteResumida;
 using Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasContinua;
-using Solribex.Maquina.Mensagens.ModuloControlador.Sensores.Dados;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua.Dados;
 using Angle = Solribex.Mathematics.Model.Dimensions.Angle.Degree;
 
@@ -147,7 +115,7 @@ public class ConteudoCentralRelatorioFertilMotorHidraulicoViewModel : IModeloApr
             Collection<Indicador> indicadores = new Collection<Indicador>();
             foreach (PropertyInfo prop in props)
             {
-                indicadores.Add(new Indicador(prop.Name, prop.GetValue(indicadoresFertil, null) == null ? "0" : (string)prop.GetValue(indicadoresFertil, null)));
+                indicadores.Add(new Indicador(prop.Name, prop.GetValue(indicadoresFertil, null) == null ? "0" : prop.GetValue(indicadoresFertil, null).ToString()));
             }
             return indicadores;
         }
@@ -379,12 +347,12 @@ public class ConteudoCentralRelatorioFertilMotorHidraulicoViewModel : IModeloApr
     private bool menuVistaAbre = true;
     private bool menuVistaFecha;
     private ConfiguracaoFertil configuracaoFertil;
-    private ObservableCollection<ColecaoTelemetriaContinua> telemetriasContinuas;
-    private ObservableCollection<ColecaoTelemetriaContinuaResumida> telemetriasContinuasResumidas;
-    private ObservableCollection<ColecaoTelemetriaIntermitente> telemetriasIntermitentes;
-    private ObservableCollection<ColecaoTelemetriaIntermitenteResumida> telemetriasIntermitentesResumidas;
-    private ObservableCollection<ColecaoTelemetriaPontual> telemetriasPontuais;
-    private ObservableCollection<ColecaoTelemetriaPontualResumida> telemetriasPontuaisResumidas;
+    private ObservableCollection<ColecaoTelemetriaContinua> telemetriasContinuas = new ObservableCollection<ColecaoTelemetriaContinua>();
+    private ObservableCollection<ColecaoTelemetriaContinuaResumida> telemetriasContinuasResumidas = new ObservableCollection<ColecaoTelemetriaContinuaResumida>();
+    private ObservableCollection<ColecaoTelemetriaIntermitente> telemetriasIntermitentes = new ObservableCollection<ColecaoTelemetriaIntermitente>();
+    private ObservableCollection<ColecaoTelemetriaIntermitenteResumida> telemetriasIntermitentesResumidas = new ObservableCollection<ColecaoTelemetriaIntermitenteResumida>();
+    private ObservableCollection<ColecaoTelemetriaPontual> telemetriasPontuais = new ObservableCollection<ColecaoTelemetriaPontual>();
+    private ObservableCollection<ColecaoTelemetriaPontualResumida> telemetriasPontuaisResumidas = new ObservableCollection<ColecaoTelemetriaPontualResumida>();
     public ConteudoCentralRelatorioFertilMotorHidraulicoViewModel(
     Bus bus,
     ConfiguracaoFertil configuracaoFertil)
