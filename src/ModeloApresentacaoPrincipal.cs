@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Presentation.View.UseCase;
-using Solribex.Presentation.View.UserControls;
 using Solribex.Presentation.View;
 using Solribex.Validation;
 using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDoDispositivo.Dados;

@@ -74,15 +74,14 @@ namespace Solribex.Domain.Application.Messaging
         public IDisposable RegisterEventHandler<T>(TransientEventMessageHandler<T> handler)
             => RegisterEventHandler(handler.Handler);
 
-        /// <summary>Hands the event to every handler registered for its type; the publisher does not wait for them.</summary>
-        public Task Publish<T>(T evento)
+        /// <summary>Hands the event to every handler registered for its type, one after the other.</summary>
+        public async Task Publish<T>(T evento)
         {
             List<Func<object, CancellationToken, Task>> destinos;
             lock (eventos)
                 destinos = eventos.Where(e => e.Tipo.IsInstanceOfType(evento)).Select(e => e.Tratar).ToList();
             foreach (var tratar in destinos)
-                _ = tratar(evento, CancellationToken.None);
-            return Task.CompletedTask;
+                await tratar(evento, CancellationToken.None);
         }
 
         private sealed class Registro : IDisposable

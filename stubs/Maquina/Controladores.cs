@@ -251,3 +251,19 @@ namespace Solribex.Maquina.Controladores.Mensagens.ModuloFertil.Controle
         public float Quantidade { get; }
     }
 }
+
+namespace Solribex.Maquina.Controladores.Mensagens.Controladores
+{
+    /// <summary>Which fertiliser, sprayer and vehicle controllers the device has (e.g. "MotorHidraulico", "Nenhum", "Guia").</summary>
+    public sealed record ConfiguracaoControladores(string Fertil, string Pulverizacao, string Veiculo);
+
+    public sealed class ObterConfiguracaoControladores : IMessage<ConfiguracaoControladores>
+    {
+        public ObterConfiguracaoControladores(IdentidadeDispositivo identidadeDispositivo)
+        {
+            IdentidadeDispositivo = identidadeDispositivo;
+        }
+
+        public IdentidadeDispositivo IdentidadeDispositivo { get; }
+    }
+}

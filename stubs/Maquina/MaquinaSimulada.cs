@@ -43,10 +43,13 @@ namespace Solribex.Maquina
         private readonly List<Alarme> alarmes = new List<Alarme>();
         private readonly Dictionary<IdentidadeTrabalho, Trabalho> trabalhos = new Dictionary<IdentidadeTrabalho, Trabalho>();
         private float velocidade;
+        private Task relatos = Task.CompletedTask;
 
-        public MaquinaSimulada(Bus bus)
+        public MaquinaSimulada(Bus bus, ConfiguracaoControladores configuracao)
         {
             this.bus = bus;
+            Configuracao = configuracao;
+            bus.RegisterHandler<ObterConfiguracaoControladores, ConfiguracaoControladores>(m => Task.FromResult(Configuracao));
             RegistrarAplicativo<ParametrosAplicativoFertilizacao>();
             RegistrarAplicativo<Cadastro.DominioCapacidade.Mensagens.ModuloVeiculo.Aplicativos.ParametrosAplicativoVeiculo>();
             bus.RegisterHandler<ObterDispositivoControlandoFertil, Result<DispositivoControlando<ParametroTipoAplicacaoFertil>, AvisosDispositivoControlando>>(m => Task.FromResult(ObterDispositivoControlando(m.Identidade)));
@@ -70,6 +73,9 @@ namespace Solribex.Maquina
             });
             bus.RegisterHandler<AlterarSensorPosicaoPrecisoSerial, AvisosComponenteSimulado>(m => Task.FromResult(string.IsNullOrWhiteSpace(m.Porta) || m.Baudrate == 0 ? AvisosComponenteSimulado.PortaInvalida : AvisosComponenteSimulado.Ok));
         }
+
+        /// <summary>The controllers this machine has.</summary>
+        public ConfiguracaoControladores Configuracao { get; }
 
         /// <summary>The implement's sections.</summary>
         public IReadOnlyList<DispositivoControlandoSecao> Secoes { get; set; } = new[] { new DispositivoControlandoSecao(new Metre(6d)), new DispositivoControlandoSecao(new Metre(6d)) };
@@ -196,13 +202,17 @@ namespace Solribex.Maquina
             return new Controlador(identidade, new ConfiguracaoControlador(new SessaoDeTrabalhoControlador(Secoes)));
         }
 
-        private async Task<AvisosControlador> Finalizar(FinalizarControlador mensagem)
+        /// <summary>Stops the controller; the device reports it stopped after it has answered.</summary>
+        private Task<AvisosControlador> Finalizar(FinalizarControlador mensagem)
         {
             lock (trava)
+            {
                 if (!controladores.Remove(mensagem.Identidade))
-                    return AvisosControlador.ControladorNaoInicializado;
-            await bus.Publish(new ControladorFinalizado(mensagem.Identidade));
-            return AvisosControlador.Ok;
+                    return Task.FromResult(AvisosControlador.ControladorNaoInicializado);
+                relatos = relatos.ContinueWith(_ => bus.Publish(new ControladorFinalizado(mensagem.Identidade))).Unwrap();
+            }
+
+            return Task.FromResult(AvisosControlador.Ok);
         }
 
         private Task<AvisosControlador> NoControladorFertil(IdentidadeDispositivoControlando identidade, Action<EstadoFertil> alterar)

@@ -220,4 +220,44 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
         {
         }
     }
+
+    public class ModeloAplicacaoControladorFertilMotorEletrico : ModeloAplicacaoControladorFertil
+    {
+        public ModeloAplicacaoControladorFertilMotorEletrico(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos : ModeloAplicacaoControladorFertil
+    {
+        public ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorFertilMotorHidraulicoTresProdutos : ModeloAplicacaoControladorFertil
+    {
+        public ModeloAplicacaoControladorFertilMotorHidraulicoTresProdutos(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorFertilNenhum : ModeloAplicacaoControladorFertil
+    {
+        public ModeloAplicacaoControladorFertilNenhum(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorFertilSimulado : ModeloAplicacaoControladorFertil
+    {
+        public ModeloAplicacaoControladorFertilSimulado(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo)
+        {
+        }
+    }
 }

@@ -259,4 +259,44 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Pulverizacao
         {
         }
     }
+
+    public class ModeloAplicacaoControladorPulverizacaoSimulado : ModeloAplicacaoControladorPulverizacao
+    {
+        public ModeloAplicacaoControladorPulverizacaoSimulado(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo, 1)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorPulverizacaoPonteH : ModeloAplicacaoControladorPulverizacao
+    {
+        public ModeloAplicacaoControladorPulverizacaoPonteH(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo, 2)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos : ModeloAplicacaoControladorPulverizacao
+    {
+        public ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo, 3)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorPulverizacaoTransistor : ModeloAplicacaoControladorPulverizacao
+    {
+        public ModeloAplicacaoControladorPulverizacaoTransistor(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo, 4)
+        {
+        }
+    }
+
+    public class ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos : ModeloAplicacaoControladorPulverizacao
+    {
+        public ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
+            : base(bus, sessaoDoDispositivo, 5)
+        {
+        }
+    }
 }

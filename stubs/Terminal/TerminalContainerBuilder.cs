@@ -1,9 +1,12 @@
 // Stand-in for the terminal shell's own registrations: the framework services, the machine and its controller
-// models, the Login application's screens and the device session, handed to the application's container.
+// models, the framework's own fertiliser modules, the Login application's screens and the device session,
+// handed to the application's container.
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
+using Solribex.Aplicacao.Login.Apresentacao.GerenciamentoTrabalho.PainelDeControle;
+using Solribex.Aplicacao.Login.Apresentacao.Login.PainelDeControle;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Framework.Infraestrutura.DependencyInversion;
 using Solribex.Framework.Infraestrutura.Native;
@@ -12,6 +15,7 @@ using Solribex.Maquina;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Pulverizacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
+using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDoDispositivo.Dados;
 using Solribex.Presentation.View;
 
@@ -36,10 +40,30 @@ namespace Solribex.Terminal
                 CreateSingleton<MessageDialog>(),
                 CreateSingleton<SerialPortFactory>(),
                 CreateSingleton<ModeloApresentacaoAvisoSistema>(),
+                CreateSingleton<CicloDeVidaGerenciamentoTrabalho>(),
+                CreateSingleton<CicloDeVidaLogin>(),
+                CreateSingleton<ModeloAplicacaoControladorFertilNenhum>(),
                 CreateSingleton<ModeloAplicacaoControladorFertilMotorHidraulico>(),
-                CreateSingleton<ModeloAplicacaoControladorVeiculoGuia>(),
-                CreateSingleton<ModeloAplicacaoControladorVeiculoNenhum>(),
+                CreateSingleton<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos>(),
+                CreateSingleton<ModeloAplicacaoControladorFertilMotorHidraulicoTresProdutos>(),
+                CreateSingleton<ModeloAplicacaoControladorFertilMotorEletrico>(),
+                CreateSingleton<ModeloAplicacaoControladorFertilSimulado>(),
                 CreateSingleton<ModeloAplicacaoControladorPulverizacaoNenhum>(),
+                CreateSingleton<ModeloAplicacaoControladorPulverizacaoSimulado>(),
+                CreateSingleton<ModeloAplicacaoControladorPulverizacaoPonteH>(),
+                CreateSingleton<ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos>(),
+                CreateSingleton<ModeloAplicacaoControladorPulverizacaoTransistor>(),
+                CreateSingleton<ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos>(),
+                CreateSingleton<ModeloAplicacaoControladorVeiculoNenhum>(),
+                CreateSingleton<ModeloAplicacaoControladorVeiculoGuia>(),
+                CreateSingleton<FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoGuia>(),
+                CreateSingleton<FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoNenhum>(),
+                CreateSingleton<FertilMotorHidraulicoDoisProdutosPulverizacaoPonteHVeiculoGuia>(),
+                CreateSingleton<FertilMotorHidraulicoDoisProdutosPulverizacaoPonteHVeiculoNenhum>(),
+                CreateSingleton<FertilMotorHidraulicoUmProdutoPulverizacaoTransistorDoisProdutosVeiculoGuia>(),
+                CreateSingleton<FertilMotorHidraulicoUmProdutoPulverizacaoTransistorDoisProdutosVeiculoNenhum>(),
+                CreateSingleton<FertilMotorHidraulicoUmProdutoPulverizacaoPonteHDoisProdutosVeiculoGuia>(),
+                CreateSingleton<FertilMotorHidraulicoUmProdutoPulverizacaoPonteHDoisProdutosVeiculoNenhum>(),
             }.WithAbstractions())
             {
                 yield return registro;

@@ -6,24 +6,23 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste;
 using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.DispositivosControlando;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposControlador;
-using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Xunit;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
 {
     public class ConfiguracaoTests
     {
-        private static Terminal Ligado(params System.Type[] telas)
+        private static Terminal Ligado()
         {
-            var terminal = new Terminal(telas.Append(typeof(ConfiguracaoFertil)).ToArray());
-            terminal.Fertil.ComandoInicializar.Execute(null);
+            var terminal = new Terminal();
+            terminal.Iniciar();
             return terminal;
         }
 
         [Fact]
         public async Task DoseEscolhidaViraODoseAplicadoPeloControlador()
         {
-            var terminal = Ligado(typeof(DoseViewModel));
+            var terminal = Ligado();
             var (dose, execucao) = terminal.Abrir<DoseViewModel>();
 
             dose.EnumDose = EnumDose.Dose2;
@@ -41,7 +40,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public async Task VelocidadeDeTrabalhoEGuardadaERelida()
         {
-            var terminal = Ligado(typeof(ConfigurarVelocidadeDeTrabalhoViewModel));
+            var terminal = Ligado();
             var (tela, execucao) = terminal.Abrir<ConfigurarVelocidadeDeTrabalhoViewModel>();
             tela.NumVelocidadeTeoricaDeTrabalho = 8.5f;
             tela.BtnConfirmar.Execute(null);
@@ -56,7 +55,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public async Task NivelDeAlarmeDoTanqueEGuardadoNoControlador()
         {
-            var terminal = Ligado(typeof(ConfigurarTanqueProdutoViewModel));
+            var terminal = Ligado();
             var (tela, execucao) = terminal.Abrir<ConfigurarTanqueProdutoViewModel>();
             tela.NumProdutoNivelDeAlarme = 800f;
             tela.BtnConfirmar.Execute(null);
@@ -71,7 +70,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public async Task EncherTanqueInformaAQuantidadeAoControlador()
         {
-            var terminal = Ligado(typeof(EncherTanqueViewModel));
+            var terminal = Ligado();
             var (tela, execucao) = terminal.Abrir<EncherTanqueViewModel>();
             await tela.TaskCompletarTanque();
             tela.BtnConfirmar.Execute(null);
@@ -85,7 +84,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public async Task TesteDeCalibracaoGiraOMotorDaMaquina()
         {
-            var terminal = Ligado(typeof(TesteDeCalibracaoSecaoViewModel));
+            var terminal = Ligado();
             var (tela, _) = terminal.Abrir<TesteDeCalibracaoSecaoViewModel>();
 
             var teste = tela.TaskBtnAlertaCalibracao();
@@ -101,7 +100,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [InlineData(0f, "ParametroInvalido")]
         public async Task TesteDeRpmMostraORpmAlcancadoOuARecusaDaMaquina(float rpmPedido, string recusa)
         {
-            var terminal = Ligado(typeof(TesteDeRpmMaximoSecaoViewModel));
+            var terminal = Ligado();
             terminal.Maquina.RpmMaximoMotor = 140f;
             var (tela, _) = terminal.Abrir<TesteDeRpmMaximoSecaoViewModel>();
             tela.TesteRpmMaximo = rpmPedido;
@@ -124,7 +123,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public void AvaliacaoDaCalibracaoPreencheATabelaDeDoses()
         {
-            var terminal = Ligado(typeof(AvaliarCalibracaoSecaoViewModel));
+            var terminal = Ligado();
             var (tela, _) = terminal.Abrir<AvaliarCalibracaoSecaoViewModel>();
 
             Assert.Equal(new[] { "7", "8", "9", "10", "11", "12", "13" }, tela.ListadeAvaliarCalibracaoDataGrid.Select(l => l.Velocidade));
@@ -136,7 +135,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public void TelaDeAlarmesListaOsAlarmesDaMaquina()
         {
-            var terminal = Ligado(typeof(AlarmeViewModel));
+            var terminal = Ligado();
             terminal.Fertil.ComandoAtual.DoseProduto1 = 5000f;
             terminal.Fertil.ComandoAlterarComando.Execute(null);
             terminal.Maquina.Velocidade = 10f;

@@ -4,7 +4,6 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.Menu;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
-using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Mathematics.Model.Geographic;
 using Xunit;
 
@@ -15,7 +14,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public void ComandosDoMenuAbremSuasTelasNaPilha()
         {
-            var terminal = new Terminal(typeof(MenusInterativosDoPopUp), typeof(MenuComMotorETestesViewModel), typeof(ConfigurarTanqueProdutoViewModel), typeof(TesteDeRpmMaximoSecaoViewModel), typeof(ConfiguracaoFertil));
+            var terminal = new Terminal();
             var menu = terminal.Resolver<MenuComMotorETestesViewModel>();
             menu.MenusInterativosDoPopUp.Produto = 2;
 
@@ -31,7 +30,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         [Fact]
         public void ListaDeLinhasMostraSoOTipoPedidoELinhaApagadaNaoVolta()
         {
-            var terminal = new Terminal(typeof(PaginaListaDeLinhasRetaPopUpViewModel), typeof(PaginaListaDeLinhasCurvaPopUpViewModel));
+            var terminal = new Terminal();
             var guia = terminal.Resolver<ModeloAplicacaoControladorVeiculoGuia>();
             guia.ComandoInicializar.Execute(null);
             Marcar(terminal, guia, guia.ComandoTipoDeLinhaRetaAb);

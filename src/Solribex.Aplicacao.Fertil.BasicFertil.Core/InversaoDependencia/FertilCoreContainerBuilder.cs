@@ -30,6 +30,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.InversaoDependencia
 
         private static IEnumerable<ContainerBuilder> GetBuilders()
         {
+            yield return new LocalServiceContainerBuilder();
             yield return new ViewModelContainerBuilder();
         }
 
@@ -85,9 +86,9 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.InversaoDependencia
                 yield return CreateSingleton<DoseViewModel>();
                 yield return CreateSingleton<AlarmeViewModel>();
 
-                yield return CreateSingleton<TamanhoDasSecoesViewModel<ConfiguracaoDeInstalacaoDoSecaoViewModel, ConfiguracaoDeInstalacaoViewModelBase>>();
+                yield return CreateSingleton<TamanhoDasSecoesViewModel<object, object>>();
 
-                yield return CreateSingleton<DistanciaEntreGpsAplicacaoViewModel<ConfiguracaoDeInstalacaoImplementoViewModel, ConfiguracaoDeInstalacaoViewModelBase>>();
+                yield return CreateSingleton<DistanciaEntreGpsAplicacaoViewModel<object, object>>();
 
                 yield return CreateSingleton<InerciaDoCorteDeSecaoViewModel>();
                 #endregion Confiuração
@@ -203,6 +204,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.InversaoDependencia
                 #region ModeloAplicacaoConfiguracaoPulverizacao
 
                 yield return CreateSingleton<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoNenhum>>();
+                yield return CreateSingleton<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoSimulado>>();
                 yield return CreateSingleton<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoPonteH>>();
                 yield return CreateSingleton<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos>>();
                 yield return CreateSingleton<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoTransistor>>();

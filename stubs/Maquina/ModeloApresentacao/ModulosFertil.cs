@@ -163,4 +163,123 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 
         public ModeloAplicacaoControladorVeiculoGuia ModeloAplicacaoControladorVeiculoGuia { get; }
     }
+
+    /// <summary>A module the framework shows with its own screen: starts its controllers, turns application on and
+    /// off, and exits.</summary>
+    public abstract class FertilModuloPadrao<TFertil, TPulverizacao, TVeiculo> : FertilModulo<TFertil, TPulverizacao, TVeiculo>
+        where TFertil : ModeloAplicacaoControladorFertil
+        where TPulverizacao : ModeloAplicacaoControladorPulverizacao
+        where TVeiculo : ModeloAplicacaoControladorVeiculo
+    {
+        protected FertilModuloPadrao(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, TFertil fertil, TPulverizacao pulverizacao, TVeiculo veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<TFertil>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<TPulverizacao>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<TVeiculo>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+            BotaoPower = new SynchronizedCommand(() => fertil.ComandoAlterarStatus.Execute(null));
+            Sair = new SynchronizedCommand(async () =>
+            {
+                ComandoFinalizar.Execute(null);
+                await navigationController.PopAsync(this);
+            });
+        }
+
+        public ICommand BotaoPower { get; }
+
+        public ICommand Sair { get; }
+
+        protected override async Task OnRunStarting(SessaoDoDispositivo input)
+        {
+            await base.OnRunStarting(input);
+            ModeloAplicacaoControladorFertil.ComandoInicializar.Execute(null);
+            ModeloAplicacaoControladorPulverizacao.ComandoInicializar.Execute(null);
+            ModeloAplicacaoControladorVeiculo.ComandoInicializar.Execute(null);
+        }
+    }
+
+    public class FertilSimulado : FertilModulo<ModeloAplicacaoControladorFertilSimulado, ModeloAplicacaoControladorPulverizacaoSimulado, ModeloAplicacaoControladorVeiculoGuia>
+    {
+        public FertilSimulado(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilSimulado fertil, ModeloAplicacaoControladorPulverizacaoSimulado pulverizacao, ModeloAplicacaoControladorVeiculoGuia veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilSimulado>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoSimulado>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoGuia>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorEletricoUmProdutoPulverizacaoNenhumVeiculoNenhum : FertilModulo<ModeloAplicacaoControladorFertilMotorEletrico, ModeloAplicacaoControladorPulverizacaoNenhum, ModeloAplicacaoControladorVeiculoNenhum>
+    {
+        public FertilMotorEletricoUmProdutoPulverizacaoNenhumVeiculoNenhum(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorEletrico fertil, ModeloAplicacaoControladorPulverizacaoNenhum pulverizacao, ModeloAplicacaoControladorVeiculoNenhum veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorEletrico>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilNenhum : FertilModulo<ModeloAplicacaoControladorFertilNenhum, ModeloAplicacaoControladorPulverizacaoNenhum, ModeloAplicacaoControladorVeiculoNenhum>
+    {
+        public FertilNenhum(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilNenhum fertil, ModeloAplicacaoControladorPulverizacaoNenhum pulverizacao, ModeloAplicacaoControladorVeiculoNenhum veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoGuia : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos, ModeloAplicacaoControladorPulverizacaoTransistor, ModeloAplicacaoControladorVeiculoGuia>
+    {
+        public FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoGuia(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos fertil, ModeloAplicacaoControladorPulverizacaoTransistor pulverizacao, ModeloAplicacaoControladorVeiculoGuia veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoTransistor>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoGuia>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoNenhum : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos, ModeloAplicacaoControladorPulverizacaoTransistor, ModeloAplicacaoControladorVeiculoNenhum>
+    {
+        public FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoNenhum(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos fertil, ModeloAplicacaoControladorPulverizacaoTransistor pulverizacao, ModeloAplicacaoControladorVeiculoNenhum veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoTransistor>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoDoisProdutosPulverizacaoPonteHVeiculoGuia : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos, ModeloAplicacaoControladorPulverizacaoPonteH, ModeloAplicacaoControladorVeiculoGuia>
+    {
+        public FertilMotorHidraulicoDoisProdutosPulverizacaoPonteHVeiculoGuia(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos fertil, ModeloAplicacaoControladorPulverizacaoPonteH pulverizacao, ModeloAplicacaoControladorVeiculoGuia veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoPonteH>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoGuia>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoDoisProdutosPulverizacaoPonteHVeiculoNenhum : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos, ModeloAplicacaoControladorPulverizacaoPonteH, ModeloAplicacaoControladorVeiculoNenhum>
+    {
+        public FertilMotorHidraulicoDoisProdutosPulverizacaoPonteHVeiculoNenhum(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos fertil, ModeloAplicacaoControladorPulverizacaoPonteH pulverizacao, ModeloAplicacaoControladorVeiculoNenhum veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulicoDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoPonteH>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoUmProdutoPulverizacaoTransistorDoisProdutosVeiculoGuia : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulico, ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos, ModeloAplicacaoControladorVeiculoGuia>
+    {
+        public FertilMotorHidraulicoUmProdutoPulverizacaoTransistorDoisProdutosVeiculoGuia(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulico fertil, ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos pulverizacao, ModeloAplicacaoControladorVeiculoGuia veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulico>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoGuia>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoUmProdutoPulverizacaoTransistorDoisProdutosVeiculoNenhum : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulico, ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos, ModeloAplicacaoControladorVeiculoNenhum>
+    {
+        public FertilMotorHidraulicoUmProdutoPulverizacaoTransistorDoisProdutosVeiculoNenhum(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulico fertil, ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos pulverizacao, ModeloAplicacaoControladorVeiculoNenhum veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulico>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoTransistorDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoUmProdutoPulverizacaoPonteHDoisProdutosVeiculoGuia : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulico, ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos, ModeloAplicacaoControladorVeiculoGuia>
+    {
+        public FertilMotorHidraulicoUmProdutoPulverizacaoPonteHDoisProdutosVeiculoGuia(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulico fertil, ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos pulverizacao, ModeloAplicacaoControladorVeiculoGuia veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulico>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoGuia>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
+
+    public class FertilMotorHidraulicoUmProdutoPulverizacaoPonteHDoisProdutosVeiculoNenhum : FertilModuloPadrao<ModeloAplicacaoControladorFertilMotorHidraulico, ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos, ModeloAplicacaoControladorVeiculoNenhum>
+    {
+        public FertilMotorHidraulicoUmProdutoPulverizacaoPonteHDoisProdutosVeiculoNenhum(Bus bus, MessageDialog messageDialog, SynchronizationContext synchronizationContext, NavigationController navigationController, ModeloAplicacaoControladorFertilMotorHidraulico fertil, ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos pulverizacao, ModeloAplicacaoControladorVeiculoNenhum veiculo, Factory<PresenterBase<ModeloApresentacaoConfiguracaoFertil<ModeloAplicacaoControladorFertilMotorHidraulico>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoFertil, Factory<PresenterBase<ModeloApresentacaoConfiguracaoPulverizacao<ModeloAplicacaoControladorPulverizacaoPonteHDoisProdutos>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoPulverizacao, Factory<PresenterBase<ModeloApresentacaoConfiguracaoVeiculo<ModeloAplicacaoControladorVeiculoNenhum>, IdentidadeDispositivoControlando, Void>> fabricaConfiguracaoVeiculo)
+            : base(bus, messageDialog, synchronizationContext, navigationController, fertil, pulverizacao, veiculo, fabricaConfiguracaoFertil, fabricaConfiguracaoPulverizacao, fabricaConfiguracaoVeiculo)
+        {
+        }
+    }
 }

@@ -10,7 +10,6 @@ using Solribex.Maquina.Controladores.ModeloAplicacao.Fertil;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Pulverizacao;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
-using Solribex.Maquina.Controladores.Mensagens.DispositivosTrabalhandoPorAplicacao;
 using Solribex.Maquina.Controladores.Mensagens.Fertil;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados;
 using Solribex.Presentation.View;
@@ -349,7 +348,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             var messageDialogResult = await MessageDialog.ShowQuestionAsync("Deseja sair da aplicação?")
                 .WithSync();
 
-            if (messageDialogResult == MessageDialogResult.Affirmative)
+            if (messageDialogResult == MessageDialogResult.Yes)
             {
                 ComandoFinalizar.Execute(null);
                 await Task.Delay(500)

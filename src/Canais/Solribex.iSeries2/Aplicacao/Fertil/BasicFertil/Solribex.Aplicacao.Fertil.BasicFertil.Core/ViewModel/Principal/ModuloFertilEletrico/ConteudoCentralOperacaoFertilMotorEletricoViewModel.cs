@@ -1,6 +1,5 @@
 using System;
 using PropertyChanged;
-using Solribex.Framework.Infraestrutura.Logging;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.Components.Seletor;
