@@ -12,6 +12,20 @@ using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados
 using Solribex.Maquina.Mensagens.ModuloControlador.TiposControlador.Dados;
 using Solribex.Mathematics.Model.Dimensions.Length;
 
+namespace Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados
+{
+    /// <summary>A section of the implement: its width.</summary>
+    public class DispositivoControlandoSecao
+    {
+        public DispositivoControlandoSecao(Metre largura)
+        {
+            Largura = largura;
+        }
+
+        public Metre Largura { get; }
+    }
+}
+
 namespace Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando
 {
     public enum AvisosDispositivoControlando
@@ -23,17 +37,6 @@ namespace Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando
 
 namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloBase.DispositivosControlando
 {
-    /// <summary>A section of the implement: its width and its offset from the GPS antenna.</summary>
-    public class DispositivoControlandoSecao
-    {
-        public DispositivoControlandoSecao(Metre largura)
-        {
-            Largura = largura;
-        }
-
-        public Metre Largura { get; }
-    }
-
     public class DispositivoControlando<TParametros>
         where TParametros : class
     {

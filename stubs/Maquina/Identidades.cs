@@ -10,14 +10,20 @@ namespace Solribex.Maquina.Mensagens.ModuloCapacidade.Dispositivos.Dados
 
 namespace Solribex.Maquina.Mensagens.ModuloControlador.TiposAplicacao.Dados
 {
-    public readonly record struct IdentidadeTipoAplicacao(byte Valor);
+    public readonly record struct IdentidadeTipoAplicacao(byte Valor)
+    {
+        public static IdentidadeTipoAplicacao Fertil => new IdentidadeTipoAplicacao(1);
+    }
 }
 
 namespace Solribex.Maquina.Mensagens.ModuloControlador.TiposControlador.Dados
 {
     using Solribex.Maquina.Mensagens.ModuloControlador.TiposAplicacao.Dados;
 
-    public readonly record struct IdentidadeTipoControlador(IdentidadeTipoAplicacao IdentidadeTipoAplicacao, byte Valor);
+    public readonly record struct IdentidadeTipoControlador(IdentidadeTipoAplicacao IdentidadeTipoAplicacao, byte Valor)
+    {
+        public static IdentidadeTipoControlador Fertil => new IdentidadeTipoControlador(IdentidadeTipoAplicacao.Fertil, 1);
+    }
 }
 
 namespace Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados
@@ -34,7 +40,7 @@ namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloBase.Tipo
 
     public static class FabricaIdentidadeTipoAplicacao
     {
-        public static IdentidadeTipoAplicacao Fertil { get; } = new IdentidadeTipoAplicacao(1);
+        public static IdentidadeTipoAplicacao Fertil { get; } = IdentidadeTipoAplicacao.Fertil;
 
         public static IdentidadeTipoAplicacao Pulverizacao { get; } = new IdentidadeTipoAplicacao(2);
 
@@ -49,7 +55,7 @@ namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.Ti
 
     public static class IdentidadeTipoControladorFertil
     {
-        public static IdentidadeTipoControlador Fertil { get; } = new IdentidadeTipoControlador(FabricaIdentidadeTipoAplicacao.Fertil, 1);
+        public static IdentidadeTipoControlador Fertil { get; } = IdentidadeTipoControlador.Fertil;
     }
 }
 

@@ -26,6 +26,9 @@ namespace Solribex.Maquina
 
         public string FonteDePosicao { get; private set; }
 
+        /// <summary>Raised after the simulated vehicle moved, with the time that passed.</summary>
+        public event EventHandler<TimeSpan> PosicaoAlterada;
+
         private void RegistrarPosicao()
         {
             bus.RegisterHandler<AlterarSensorPosicaoArquivo, AvisosComponenteSimulado>(m => Task.FromResult(IniciarArquivo(m)));

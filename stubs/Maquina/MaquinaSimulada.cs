@@ -66,6 +66,7 @@ namespace Solribex.Maquina
             RegistrarVeiculo();
             RegistrarPosicao();
             new RegistroDeTelemetria(bus);
+            new MaquinaLegada(bus, this);
             bus.RegisterHandler<ObterTrabalho, Result<Trabalho, AvisosTrabalho>>(m =>
             {
                 lock (trava)
@@ -108,6 +109,7 @@ namespace Solribex.Maquina
         public void Avancar(TimeSpan intervalo)
         {
             Mover(intervalo);
+            PosicaoAlterada?.Invoke(this, intervalo);
             foreach (var estado in Estados())
             {
                 var parametros = Parametros(estado.Identidade);

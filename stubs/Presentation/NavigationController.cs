@@ -12,6 +12,14 @@ namespace Solribex.Presentation.View
         Push,
         PushModal,
         Present,
+        Forward,
+    }
+
+    public static class LifecycleRunExtensions
+    {
+        public static Task<TResult> RunAsync<TModel, TResult>(this NavigationController navigationController, PresenterBase<TModel, Void, TResult> presenter, NavigationAction action)
+            where TModel : PresentationModelBase<Void, TResult>
+            => navigationController.RunAsync(presenter, Void.Value, action);
     }
 
     public class NavigationController

@@ -22,7 +22,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             NavigationController navigationController,
             MessageDialog messageDialog,
             PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void> motorConfiguracaoAvancadaPopUp,
-            PresenterBase<TesteDePesoSecaoViewModel, Void, Void> testeDePesoSecao)
+            PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void> testeDePesoSecao)
             : base(bus, messageDialog, navigationController)
         {
             comandoBtnConfirmar = new SynchronizedCommand(TaskBtnConfirmar);
@@ -34,7 +34,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         }
 
         public PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void> MotorConfiguracaoAvancadaPopUp { get; }
-        public PresenterBase<TesteDePesoSecaoViewModel, Void, Void> TesteDePesoSecao { get; }
+        public PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void> TesteDePesoSecao { get; }
         public EstadosDoBotao ConfiguracaoEstadoBtnConfiguracaoAvancada
         {
             get => estadoBtnConfiguracaoAvancada;

@@ -120,6 +120,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.InversaoDependencia
                 yield return CreateSingleton<PaginaListaDeLinhasRetaPopUpViewModel>();
                 yield return CreateSingleton<PaginaListaDeLinhasCurvaPopUpViewModel>();
                 yield return CreateSingleton<AvisoDeVelocidadeTrabalhoPopUpViewModel>();
+                yield return CreateSingleton<MotorConfiguracaoAvancadaPopUpViewModel>();
+                yield return CreateSingleton<AvaliarCalibracaoProdutoViewModel>();
                 #endregion PopUp
 
                 #region Menu

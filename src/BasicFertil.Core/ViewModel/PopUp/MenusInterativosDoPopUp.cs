@@ -27,6 +27,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         private readonly Factory<UseCase.PresenterBase<ConfigurarTanqueProdutoViewModel, Void, Void>> fabricaConfigurarTanqueProduto;
         private readonly Factory<UseCase.PresenterBase<ConfiguracaoEnderecoSensorDeTrabalhoViewModel, Void, Void>> fabricaConfiguracaoEnderecoSensorDeTrabalho;
         private readonly Factory<UseCase.PresenterBase<EncherTanqueViewModel, Void, Void>> fabricaEncherTanque;
+        private readonly Factory<UseCase.PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void>> fabricaMotorConfiguracaoAvancada;
+        private readonly Factory<UseCase.PresenterBase<AvaliarCalibracaoProdutoViewModel, Void, Void>> fabricaAvaliarCalibracaoProduto;
         private UseCase.PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void> testeDeCalibracaoSecao;
         private UseCase.PresenterBase<TesteDeRpmMaximoSecaoViewModel, Void, Void> testeRpmMaximo;
         private UseCase.PresenterBase<AvaliarCalibracaoSecaoViewModel, Void, Void> avaliarCalibracaoSecao;
@@ -41,6 +43,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         private UseCase.PresenterBase<ConfigurarTanqueProdutoViewModel, Void, Void> configurarTanqueProduto;
         private UseCase.PresenterBase<ConfiguracaoEnderecoSensorDeTrabalhoViewModel, Void, Void> configuracaoEnderecoSensorDeTrabalho;
         private UseCase.PresenterBase<EncherTanqueViewModel, Void, Void> encherTanque;
+        private UseCase.PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void> motorConfiguracaoAvancada;
+        private UseCase.PresenterBase<AvaliarCalibracaoProdutoViewModel, Void, Void> avaliarCalibracaoProduto;
         private bool disposed;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private int produto = 10;
@@ -62,7 +66,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private SynchronizedCommand comandoBtnConfigurarEnderecoSensorTrabalho;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private SynchronizedCommand comandoBtnEncherTanque;
 
-        public MenusInterativosDoPopUp(Bus bus, MessageDialog messageDialog, NavigationController navigationController, Factory<UseCase.PresenterBase<ConfiguracaoEnderecoDiscoViewModel, Void, Void>> fabricaConfiguracaoEnderecoDisco, Factory<UseCase.PresenterBase<ConfiguracaoDeControleViewModel, Void, Void>> fabricaConfiguracaoDeControle, Factory<UseCase.PresenterBase<ConfiguracaoDePulsosViewModel, Void, Void>> fabricaConfiguracaoDePulsos, Factory<UseCase.PresenterBase<ConfiguracaoDeEnderecoViewModel, Void, Void>> fabricaConfiguracaoDeEndereco, Factory<UseCase.PresenterBase<FaixaDeErroDaDoseViewModel, Void, Void>> fabricaFaixaDeErroDaDose, Factory<UseCase.PresenterBase<InerciaDoCorteDeSecaoViewModel, Void, Void>> fabricaInerciaDoCorteDeSecao, Factory<UseCase.PresenterBase<EnderecoDaEletronicaProdutoViewModel, Void, Void>> fabricaEnderecoDaEletronicaProduto, Factory<UseCase.PresenterBase<ConfigurarControleDoDiscoDistribuicaoViewModel, Void, Void>> fabricaConfigurarControleDoDiscoDistribuicao, Factory<UseCase.PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void>> fabricaTesteDeCalibracaoSecao, Factory<UseCase.PresenterBase<TesteDeRpmMaximoSecaoViewModel, Void, Void>> fabricaTesteRpmMaximo, Factory<UseCase.PresenterBase<AvaliarCalibracaoSecaoViewModel, Void, Void>> fabricaAvaliarCalibracaoSecao, Factory<UseCase.PresenterBase<ConfigurarTanqueProdutoViewModel, Void, Void>> fabricaConfigurarTanqueProduto, Factory<UseCase.PresenterBase<ConfiguracaoEnderecoSensorDeTrabalhoViewModel, Void, Void>> fabricaConfiguracaoEnderecoSensorDeTrabalho, Factory<UseCase.PresenterBase<EncherTanqueViewModel, Void, Void>> fabricaEncherTanque) : base(bus, messageDialog, navigationController)
+        public MenusInterativosDoPopUp(Bus bus, MessageDialog messageDialog, NavigationController navigationController, Factory<UseCase.PresenterBase<ConfiguracaoEnderecoDiscoViewModel, Void, Void>> fabricaConfiguracaoEnderecoDisco, Factory<UseCase.PresenterBase<ConfiguracaoDeControleViewModel, Void, Void>> fabricaConfiguracaoDeControle, Factory<UseCase.PresenterBase<ConfiguracaoDePulsosViewModel, Void, Void>> fabricaConfiguracaoDePulsos, Factory<UseCase.PresenterBase<ConfiguracaoDeEnderecoViewModel, Void, Void>> fabricaConfiguracaoDeEndereco, Factory<UseCase.PresenterBase<FaixaDeErroDaDoseViewModel, Void, Void>> fabricaFaixaDeErroDaDose, Factory<UseCase.PresenterBase<InerciaDoCorteDeSecaoViewModel, Void, Void>> fabricaInerciaDoCorteDeSecao, Factory<UseCase.PresenterBase<EnderecoDaEletronicaProdutoViewModel, Void, Void>> fabricaEnderecoDaEletronicaProduto, Factory<UseCase.PresenterBase<ConfigurarControleDoDiscoDistribuicaoViewModel, Void, Void>> fabricaConfigurarControleDoDiscoDistribuicao, Factory<UseCase.PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void>> fabricaTesteDeCalibracaoSecao, Factory<UseCase.PresenterBase<TesteDeRpmMaximoSecaoViewModel, Void, Void>> fabricaTesteRpmMaximo, Factory<UseCase.PresenterBase<AvaliarCalibracaoSecaoViewModel, Void, Void>> fabricaAvaliarCalibracaoSecao, Factory<UseCase.PresenterBase<ConfigurarTanqueProdutoViewModel, Void, Void>> fabricaConfigurarTanqueProduto, Factory<UseCase.PresenterBase<ConfiguracaoEnderecoSensorDeTrabalhoViewModel, Void, Void>> fabricaConfiguracaoEnderecoSensorDeTrabalho, Factory<UseCase.PresenterBase<EncherTanqueViewModel, Void, Void>> fabricaEncherTanque, Factory<UseCase.PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void>> fabricaMotorConfiguracaoAvancada, Factory<UseCase.PresenterBase<AvaliarCalibracaoProdutoViewModel, Void, Void>> fabricaAvaliarCalibracaoProduto) : base(bus, messageDialog, navigationController)
         {
             this.fabricaConfiguracaoEnderecoDisco = fabricaConfiguracaoEnderecoDisco;
             this.fabricaConfiguracaoDeControle = fabricaConfiguracaoDeControle;
@@ -78,6 +82,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             this.fabricaConfigurarTanqueProduto = fabricaConfigurarTanqueProduto;
             this.fabricaConfiguracaoEnderecoSensorDeTrabalho = fabricaConfiguracaoEnderecoSensorDeTrabalho;
             this.fabricaEncherTanque = fabricaEncherTanque;
+            this.fabricaMotorConfiguracaoAvancada = fabricaMotorConfiguracaoAvancada;
+            this.fabricaAvaliarCalibracaoProduto = fabricaAvaliarCalibracaoProduto;
            ComandoBtnConfiguracaoDeControle = new SynchronizedCommand(TaskBtnConfiguracaoDeControle,
                 SynchronizationBehavior.Exclusive, true);
             ComandoBtnConfiguracaoDeEndereco = new SynchronizedCommand(TaskBtnConfiguracaoDeEndereco,
@@ -104,6 +110,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             ComandoBtnConfigurarEnderecoSensorTrabalho = new SynchronizedCommand(TaskBtnConfigurarEnderecoSensorTrabalho,
                 SynchronizationBehavior.Exclusive, true);
             ComandoBtnEncherTanque = new SynchronizedCommand(TaskBtnEncherTanque,
+                SynchronizationBehavior.Exclusive, true);
+            ComandoBtnConfiguracaoAvancada = new SynchronizedCommand(TaskBtnConfiguracaoAvancada,
+                SynchronizationBehavior.Exclusive, true);
+            ComandoBtnAvaliarCalibracaoProduto = new SynchronizedCommand(TaskBtnAvaliarCalibracaoProduto,
                 SynchronizationBehavior.Exclusive, true);
 
             TankCurrent = 12f;
@@ -159,6 +169,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 
         public UseCase.PresenterBase<EncherTanqueViewModel, Void, Void> EncherTanque =>
             encherTanque ?? (encherTanque = fabricaEncherTanque.Create());
+
+        public UseCase.PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void> MotorConfiguracaoAvancada =>
+            motorConfiguracaoAvancada ?? (motorConfiguracaoAvancada = fabricaMotorConfiguracaoAvancada.Create());
+
+        public UseCase.PresenterBase<AvaliarCalibracaoProdutoViewModel, Void, Void> AvaliarCalibracaoProduto =>
+            avaliarCalibracaoProduto ?? (avaliarCalibracaoProduto = fabricaAvaliarCalibracaoProduto.Create());
 
         public int Produto
         {
@@ -573,6 +589,18 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         private async Task TaskBtnEncherTanque()
         {
             await NavigationController.PushAsync<EncherTanqueViewModel>(EncherTanque).WithSync();
+        }
+
+        private async Task TaskBtnConfiguracaoAvancada()
+        {
+            MotorConfiguracaoAvancada.ModeloApresentacao.Produto = Produto;
+            await NavigationController.PushAsync<MotorConfiguracaoAvancadaPopUpViewModel>(MotorConfiguracaoAvancada).WithSync();
+        }
+
+        private async Task TaskBtnAvaliarCalibracaoProduto()
+        {
+            AvaliarCalibracaoProduto.ModeloApresentacao.Produto = Produto;
+            await NavigationController.PushAsync<AvaliarCalibracaoProdutoViewModel>(AvaliarCalibracaoProduto).WithSync();
         }
 
     }

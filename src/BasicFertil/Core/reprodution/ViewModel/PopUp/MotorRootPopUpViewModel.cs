@@ -29,7 +29,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             MessageDialog messageDialog, PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void> testeDeCalibracaoSecao,
             PresenterBase<TesteDeRpmMaximoSecaoViewModel, Void, Void> testeRpmMaximo,
             PresenterBase<AvaliarCalibracaoSecaoViewModel, Void, Void> avaliarCalibracaoSecao,
-            PresenterBase<TesteDePesoSecaoViewModel, Void, Void> testeDePesoSecao,
+            PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void> testeDePesoSecao,
             PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void> motorConfiguracaoAvancadaPopUp) : base(bus,
             messageDialog, navigationController)
         {
@@ -52,7 +52,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 
         public PresenterBase<TesteDeRpmMaximoSecaoViewModel, Void, Void> TesteRpmMaximo { get; }
         public PresenterBase<AvaliarCalibracaoSecaoViewModel, Void, Void> AvaliarCalibracaoSecao { get; }
-        public PresenterBase<TesteDePesoSecaoViewModel, Void, Void> TesteDePesoSecao { get; }
+        public PresenterBase<TesteDeCalibracaoSecaoViewModel, Void, Void> TesteDePesoSecao { get; }
         public PresenterBase<MotorConfiguracaoAvancadaPopUpViewModel, Void, Void> MotorConfiguracaoAvancadaPopUp { get; }
 
         private int _produto;
@@ -156,7 +156,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 
         private async Task TaskBtnTesteCalibracao()
         {
-            TesteDeCalibracaoSecao.ModeloApresentacao.Produto = Produto;
             // Lógica coloca botão pressionado
             ConfiguracaoEstadoBtnTesteCalibracao = EstadosDoBotao.Pressionado;
 
@@ -171,7 +170,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 
         private async Task TaskBtnTesteRpmMaximo()
         {
-            TesteRpmMaximo.ModeloApresentacao.Produto = Produto;
             ConfiguracaoEstadoBtnTesteRpmMaximo = EstadosDoBotao.Pressionado;
             
             await NavigationController.PopAsync().WithSync();
@@ -185,7 +183,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 
         private async Task TaskBtnAvaliarCalibracao()
         {
-            AvaliarCalibracaoSecao.ModeloApresentacao.Produto = Produto;
             ConfiguracaoEstadoBtnAvaliarCalibracao = EstadosDoBotao.Pressionado;
             
             await NavigationController.PopAsync().WithSync();
@@ -199,7 +196,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
 
         private async Task TaskBtnTesteDePesoSecao()
         {
-            TesteDePesoSecao.ModeloApresentacao.Produto = Produto;
             ConfiguracaoEstadoBtnTesteDePeso = EstadosDoBotao.Pressionado;
             
             await NavigationController.PopAsync().WithSync();

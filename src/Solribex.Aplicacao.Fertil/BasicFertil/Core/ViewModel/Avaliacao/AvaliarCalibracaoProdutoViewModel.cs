@@ -3,10 +3,8 @@ using System.Windows.Input;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.Components;
-using Solribex.Presentation.View.LocalSettings;
 using Solribex.Presentation.View.UseCase;
 using Solribex.Domain.Application;
-using Void = Solribex.Presentation.View.Components.Void;
 
 namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao
 {

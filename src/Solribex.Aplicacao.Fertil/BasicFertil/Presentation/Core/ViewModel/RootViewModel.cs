@@ -1,11 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.Entity;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Enums;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Estados;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao;
-using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Comunicacao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFertil;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
@@ -13,12 +11,9 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.Workers;
 using Solribex.Aplicacao.Login.Aplicacao.Login;
 using Solribex.Domain.Application.Messaging;
-using Solribex.Domain.Entity;
-using Solribex.Domain.Repository;
 using Solribex.Presentation.View;
 using Solribex.Presentation.View.UseCase;
 using Solribex.Validation;
-using BasicFertes = Solribex.Aplicacao.Fertil.BasicFertil.Core.Saidas;
 using Solribex.Maquina.Embarcado.Componente.Mensagens;
 using Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens;
 using Solribex.Maquina.Mensagens;
@@ -540,6 +535,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel
 			Requires.NotNull(input.SessaoUsuario, "SessaoUsuario");
 			this.SessaoUsuario = input.SessaoUsuario;
 			this.fecharAppBtnSair = input.FecharAppBtnSair;
+			this.ControladorDoFertilViewModel.Run(input.SessaoUsuario);
 			this.servicoRelogio.Start();
 			this.servicoTrator.Start();
 			this.servicoTrator.VelocidadeAtual += (s, e) =>
