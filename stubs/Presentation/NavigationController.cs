@@ -50,9 +50,7 @@ namespace Solribex.Presentation.View
                 pilha.Add(entrada);
             }
             Changed?.Invoke(this, EventArgs.Empty);
-            var execucao = modelo.RunAsync(input);
-            _ = execucao.ContinueWith(_ => Remover(entrada), TaskScheduler.Default);
-            return execucao;
+            return Executar(entrada, modelo.RunAsync(input));
         }
 
         public Task<Void> RunAsync<TModel>(PresenterBase<TModel, Void, Void> presenter, NavigationAction action = NavigationAction.Push)
@@ -100,6 +98,19 @@ namespace Solribex.Presentation.View
                 await e.Finalizar(null);
             Remover(entrada);
             return await entrada.Finalizar(resultado);
+        }
+
+        /// <summary>The screen leaves the stack when its run ends, before whoever awaits the run goes on.</summary>
+        private async Task<TResult> Executar<TResult>(Entrada entrada, Task<TResult> execucao)
+        {
+            try
+            {
+                return await execucao;
+            }
+            finally
+            {
+                Remover(entrada);
+            }
         }
 
         private void Remover(Entrada entrada)

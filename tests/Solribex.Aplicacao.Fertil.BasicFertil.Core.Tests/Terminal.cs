@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.InversaoDependencia;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel;
@@ -22,7 +23,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
     /// <summary>The terminal as the tests use it: the machine, the bus and the application's container.</summary>
     public sealed class Terminal
     {
-        public Terminal(string controladores = "MotorHidraulico/Nenhum/Nenhum")
+        public Terminal(string controladores = "MotorHidraulico/Nenhum/Nenhum", params Type[] telasSemRota)
         {
             var partes = controladores.Split('/');
             Bus = new Bus();
@@ -30,7 +31,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             var p = Maquina.Posicao;
             Maquina.CadastrarTrabalho(new Trabalho(new IdentidadeTrabalho(1), "Talhão 1", new GeoPolygon2D(new[] { p, new Position2D(p.X + 500d, p.Y, p.Zone, true), new Position2D(p.X + 500d, p.Y + 500d, p.Zone, true) })));
             Sessao = new SessaoDoDispositivo(new IdentidadeDispositivo(7), new IdentidadeTrabalho(1));
-            Container = new ImmutableContainerBuilder(new ContainerBuilder[] { new FertilCoreContainerBuilder(), new TerminalContainerBuilder(Bus, Maquina, Sessao) }).Build();
+            var semRota = new ImmutableContainerBuilder(telasSemRota.Select(ContainerRegistration.Singleton));
+            Container = new ImmutableContainerBuilder(new ContainerBuilder[] { new FertilCoreContainerBuilder(), new TerminalContainerBuilder(Bus, Maquina, Sessao), semRota }).Build();
         }
 
         public Bus Bus { get; }
