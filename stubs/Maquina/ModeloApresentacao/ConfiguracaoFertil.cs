@@ -24,7 +24,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         /// <summary>The polygons of the variable-rate map loaded for the work.</summary>
         public ObservableCollection<GeoPolygon2D> ColecaoDeInformacaoShapePoligono { get; }
 
-        /// <summary>Loads the variable-rate map.</summary>
+        /// <summary>Loads the variable-rate map: the polygons of the selected work.</summary>
         public ICommand ExibirCarregarShape { get; }
 
         /// <summary>Opens the fertiliser controller's configuration screen.</summary>
@@ -32,6 +32,9 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 
         private void CarregarShape()
         {
+            ColecaoDeInformacaoShapePoligono.Clear();
+            if (ModeloAplicacaoControladorFertil.TrabalhoSelecionado != null)
+                ColecaoDeInformacaoShapePoligono.Add(ModeloAplicacaoControladorFertil.TrabalhoSelecionado.Contorno);
         }
     }
 }
