@@ -86,21 +86,24 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             Assert.Equal(5f, indicadores.Velocidade);
         }
 
-        [Fact]
-        public async Task RelatorioListaATelemetriaGravada()
+        [Theory]
+        [InlineData("MotorHidraulico/Nenhum/Nenhum")]
+        [InlineData("MotorHidraulico/Nenhum/Guia")]
+        public async Task RelatorioListaATelemetriaGravada(string controladores)
         {
-            var terminal = new Terminal();
-            var seletor = (SeletorFertilMotorHidraulico)terminal.Iniciar();
-            seletor.BotaoPower.Execute(null);
+            var terminal = new Terminal(controladores);
+            dynamic seletor = terminal.Iniciar();
+            ((System.Windows.Input.ICommand)seletor.BotaoPower).Execute(null);
             for (int i = 0; i < 3; i++)
                 terminal.Maquina.Avancar(TimeSpan.FromSeconds(1));
-            seletor.ExibirRelatorio.Execute(null);
-            var relatorio = Assert.IsType<ConteudoCentralRelatorioFertilMotorHidraulicoViewModel>(seletor.ConteudoAtual);
+            ((System.Windows.Input.ICommand)seletor.ExibirRelatorio).Execute(null);
+            dynamic relatorio = seletor.ConteudoAtual;
 
+            Assert.False(await relatorio.ObterTelemetriasContinuas());
             Assert.False(await relatorio.ObterTelemetriasPontuais());
 
-            Assert.True(relatorio.TelemetriasPontuais.Single().Telemetrias.Count >= 3);
-            Assert.Contains(relatorio.Indicadores, i => i.Identidade == "Velocidade" && i.Valor == terminal.Maquina.VelocidadeSimulada.ToString());
+            Assert.True(((dynamic)Enumerable.Single(relatorio.TelemetriasPontuais)).Telemetrias.Count >= 3);
+            Assert.Contains(((System.Collections.IEnumerable)relatorio.Indicadores).Cast<dynamic>(), i => i.Identidade == "Velocidade" && i.Valor == terminal.Maquina.VelocidadeSimulada.ToString());
         }
 
         [Fact]

@@ -276,7 +276,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
         public async Task<bool> ObterTelemetriasContinuas()
         {
-            await Task.Run(() => null);
+            await Task.Run(() => { });
             return false;
         }
 
