@@ -267,7 +267,18 @@ namespace Solribex.Host
                 return $"[{lista.Count}] {{ {string.Join("; ", mostrados)}{(lista.Count > 10 ? "; …" : string.Empty)} }}";
             }
             var escrito = Convert.ToString(valor, CultureInfo.InvariantCulture);
-            return escrito == valor.GetType().ToString() ? "<" + NomeTipo(valor.GetType()) + ">" : escrito;
+            if (escrito != valor.GetType().ToString())
+                return escrito;
+            var simples = valor.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.GetIndexParameters().Length == 0 && Simples(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType))
+                .Select(p => $"{p.Name}={Convert.ToString(p.GetValue(valor), CultureInfo.InvariantCulture)}")
+                .ToList();
+            return "<" + NomeTipo(valor.GetType()) + (simples.Count > 0 ? " " + string.Join(", ", simples) : string.Empty) + ">";
+        }
+
+        private static bool Simples(Type tipo)
+        {
+            return tipo.IsPrimitive || tipo.IsEnum || tipo == typeof(string) || tipo == typeof(decimal) || tipo == typeof(DateTime);
         }
 
         private static string NomeTipo(Type tipo)
