@@ -250,11 +250,7 @@ namespace Solribex.Maquina
             if (mensagem.Rpm <= 0f || mensagem.Voltas <= 0)
                 return Task.FromResult(AvisosControlador.ParametroInvalido);
             var calibracao = Parametros(mensagem.Identidade).CalibracaoProdutoUm.GetValueOrDefault();
-            return NoControladorFertil(mensagem.Identidade, e =>
-            {
-                e.Quantidade = Math.Max(0f, e.Quantidade - mensagem.Voltas * calibracao);
-                e.VoltasTeste += mensagem.Voltas;
-            });
+            return NoControladorFertil(mensagem.Identidade, e => e.Quantidade = Math.Max(0f, e.Quantidade - mensagem.Voltas * calibracao));
         }
 
         private Task<AvisosControlador> TesteRpm(ComandoFertilRPM mensagem)
@@ -359,8 +355,6 @@ namespace Solribex.Maquina
             public float Area { get; set; }
 
             public float Rotacao { get; set; }
-
-            public int VoltasTeste { get; set; }
 
             public bool AlarmeNivel { get; set; }
 

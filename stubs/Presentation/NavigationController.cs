@@ -26,8 +26,6 @@ namespace Solribex.Presentation.View
     {
         private readonly List<Entrada> pilha = new List<Entrada>();
 
-        public event EventHandler Changed;
-
         /// <summary>The screens on the stack, bottom first.</summary>
         public IReadOnlyList<object> Stack
         {
@@ -43,13 +41,12 @@ namespace Solribex.Presentation.View
             where TModel : PresentationModelBase<TInput, TResult>
         {
             var modelo = presenter.ModeloApresentacao;
-            var entrada = new Entrada(modelo, action, r => modelo.FinishFromNavigation(r is TResult t ? t : default));
+            var entrada = new Entrada(modelo, r => modelo.FinishFromNavigation(r is TResult t ? t : default));
             lock (pilha)
             {
                 pilha.RemoveAll(e => ReferenceEquals(e.Modelo, modelo));
                 pilha.Add(entrada);
             }
-            Changed?.Invoke(this, EventArgs.Empty);
             return Executar(entrada, modelo.RunAsync(input));
         }
 
@@ -115,27 +112,21 @@ namespace Solribex.Presentation.View
 
         private void Remover(Entrada entrada)
         {
-            bool removido;
             lock (pilha)
-                removido = pilha.Remove(entrada);
-            if (removido)
-                Changed?.Invoke(this, EventArgs.Empty);
+                pilha.Remove(entrada);
         }
 
         private sealed class Entrada
         {
             private readonly Func<object, Task<bool>> finalizar;
 
-            public Entrada(object modelo, NavigationAction acao, Func<object, Task<bool>> finalizar)
+            public Entrada(object modelo, Func<object, Task<bool>> finalizar)
             {
                 Modelo = modelo;
-                Acao = acao;
                 this.finalizar = finalizar;
             }
 
             public object Modelo { get; }
-
-            public NavigationAction Acao { get; }
 
             public Task<bool> Finalizar(object resultado) => finalizar(resultado);
         }

@@ -12,8 +12,6 @@ namespace Solribex.Presentation.View.UseCase
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public bool Executando => execucao != null && !execucao.Task.IsCompleted;
-
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -36,7 +36,6 @@ namespace Solribex.Presentation.View
         public SynchronizedCommand(Func<object, Task> execute, SynchronizationBehavior behavior = SynchronizationBehavior.Default, bool reentrancyPrevention = false)
         {
             executar = execute ?? throw new ArgumentNullException(nameof(execute));
-            Behavior = behavior;
             ReentrancyPrevention = reentrancyPrevention;
         }
 
@@ -51,8 +50,6 @@ namespace Solribex.Presentation.View
         }
 
         public event EventHandler CanExecuteChanged;
-
-        public SynchronizationBehavior Behavior { get; }
 
         /// <summary>An execution asked for while another runs is ignored.</summary>
         public bool ReentrancyPrevention { get; }
