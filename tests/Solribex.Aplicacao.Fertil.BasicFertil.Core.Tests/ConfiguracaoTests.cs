@@ -65,6 +65,31 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
 
             Assert.True(guardado.TryGetValue(out var dispositivo, out _));
             Assert.Equal(800f, dispositivo.Parametros.NivelAlarmeTanqueProdutoUm);
+
+            tela.NumProdutoNivelDeAlarme = 0f;
+            terminal.Abrir<ConfigurarTanqueProdutoViewModel>();
+            Assert.Equal(800f, tela.NumProdutoNivelDeAlarme);
+        }
+
+        [Fact]
+        public async Task AntenaConfirmadaGuardaAVelocidadeDeTrabalho()
+        {
+            var terminal = Ligado();
+            var (antena, execucaoAntena) = terminal.Abrir<ConfigurarAntenaViewModel>();
+            antena.BtnVoltar.Execute(null);
+            await execucaoAntena;
+            var (velocidade, execucaoVelocidade) = terminal.Abrir<ConfigurarVelocidadeDeTrabalhoViewModel>();
+            velocidade.NumVelocidadeTeoricaDeTrabalho = 9.5f;
+            velocidade.BtnConfirmar.Execute(null);
+            await execucaoVelocidade;
+
+            (antena, execucaoAntena) = terminal.Abrir<ConfigurarAntenaViewModel>();
+            antena.ParametroNomeDaPortaSerial = "COM2";
+            antena.BtnConfirmar.Execute(null);
+            await execucaoAntena;
+            terminal.Abrir<ConfigurarVelocidadeDeTrabalhoViewModel>();
+
+            Assert.Equal(9.5f, velocidade.NumVelocidadeTeoricaDeTrabalho);
         }
 
         [Fact]
@@ -133,14 +158,18 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         }
 
         [Fact]
-        public void TelaDeAlarmesListaOsAlarmesDaMaquina()
+        public async Task TelaDeAlarmesListaOsAlarmesDaMaquina()
         {
             var terminal = Ligado();
+            var (antes, execucao) = terminal.Abrir<AlarmeViewModel>();
+            antes.BtnVoltar.Execute(null);
+            await execucao;
             terminal.Fertil.ComandoAtual.DoseProduto1 = 5000f;
             terminal.Fertil.ComandoAlterarComando.Execute(null);
             terminal.Maquina.Velocidade = 10f;
             terminal.Fertil.ComandoAlterarStatus.Execute(null);
 
+            terminal.Abrir<AlarmeViewModel>().Tela.BtnVoltar.Execute(null);
             var (tela, _) = terminal.Abrir<AlarmeViewModel>();
 
             var alarme = Assert.Single(tela.ItemsTabelaConfiguracao);

@@ -151,8 +151,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             if (this.PortasSeriaisDetectadas.Count == 0)
                 this.BuscarPortaSeriais();
 
-            if (this.DispositivoAplicativo == null)
-                await InicializarDadosConfiguracaoGps();
+            await InicializarDadosConfiguracaoGps();
         }
 
         private async Task TaskBtnVoltarAsync()

@@ -16,7 +16,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         public AvisoTesteRpmPopUpViewModel(Bus bus, NavigationController navigationController, MessageDialog messageDialog) :
             base(bus, messageDialog, navigationController)
         {
-            this.comandoBtnConfirmar = new SynchronizedCommand(this.TaskAvisoVolumeColetadoNaoInformadoPopUp, SynchronizationBehavior.NeutralizeConcurrency, true);
+            this.comandoBtnConfirmar = new SynchronizedCommand(this.TaskBtnConfirmar, SynchronizationBehavior.NeutralizeConcurrency, true);
             this.comandoBtnVoltar = new SynchronizedCommand(this.TaskBtnVoltar, SynchronizationBehavior.NeutralizeConcurrency, true);
             this.comandoAvisoVolumeColetadoNaoInformadoPopUp = new SynchronizedCommand(this.TaskAvisoVolumeColetadoNaoInformadoPopUp, SynchronizationBehavior.NeutralizeConcurrency, true);
         }

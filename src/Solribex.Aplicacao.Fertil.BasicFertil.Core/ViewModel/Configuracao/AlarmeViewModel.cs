@@ -26,7 +26,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             comandoBtnVoltar = new SynchronizedCommand(TaskBtnVoltar);
             ItemsTabelaConfiguracao = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarme>();
             Ultimos = new System.Collections.ObjectModel.ObservableCollection<BibliotecaAlarme>();
-            ObterTodosAlarmes().WithSync();
         }
 
         public IList<BibliotecaAlarme> ItemsTabelaConfiguracao
@@ -71,7 +70,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
 
         protected override Task OnRunStarting(Void input)
         {
-            return Task.CompletedTask;
+            return ObterTodosAlarmes();
         }
 
         protected override Task OnRunFinishing()
@@ -89,6 +88,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             var retornoObterTodosAlarmes = await Bus.Send(comandoObterTodosAlarmes).WithSync();
 
             listaAlarmes = new System.Collections.ObjectModel.ObservableCollection<Alarme>();
+            ItemsTabelaConfiguracao.Clear();
+            Ultimos.Clear();
 
             if (retornoObterTodosAlarmes.TryGetValue(out var alarmes, out var avisos))
             {

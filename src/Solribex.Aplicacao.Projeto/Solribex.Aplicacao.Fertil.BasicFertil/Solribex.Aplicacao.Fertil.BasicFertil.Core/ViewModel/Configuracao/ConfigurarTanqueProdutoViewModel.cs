@@ -86,6 +86,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         #region Metodos Herdados
         protected override Task OnRunStarting(Void input)
         {
+            this.NumProdutoNivelDeAlarme = this.ConfiguracaoFertil.ModeloAplicacaoControladorFertil.ParametrosEditavel.NivelAlarmeTanqueProdutoUm.GetValueOrDefault();
             return Task.CompletedTask;
         }
 
