@@ -114,9 +114,10 @@ namespace Solribex.Host
                 else
                     comando.Execute(argumento);
             }
-            else if (tipo?.GetMethod(membro, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes) is MethodInfo metodo)
+            else if (((argumento == null ? null : tipo?.GetMethod(membro, BindingFlags.Public | BindingFlags.Instance, new[] { typeof(string) }))
+                ?? tipo?.GetMethod(membro, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes)) is MethodInfo metodo)
             {
-                tarefa = metodo.Invoke(objeto, null) as Task;
+                tarefa = metodo.Invoke(objeto, metodo.GetParameters().Length == 0 ? null : new object[] { argumento }) as Task;
             }
             else if (prop != null && typeof(ICommand).IsAssignableFrom(prop.PropertyType))
             {
@@ -204,8 +205,8 @@ namespace Solribex.Host
             foreach (var grupo in comandos.GroupBy(c => c.Substring(0, c.LastIndexOf('.') + 1)))
                 Console.WriteLine($"  Comandos{(grupo.Key.Length == 0 ? string.Empty : " " + grupo.Key.TrimEnd('.'))}: " + string.Join(", ", grupo.Select(c => c.Substring(grupo.Key.Length))));
             var metodos = tipo.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .Where(m => !m.IsSpecialName && m.GetParameters().Length == 0 && !m.ContainsGenericParameters && Proprio(m))
-                .Select(m => m.Name).Distinct();
+                .Where(m => !m.IsSpecialName && (m.GetParameters().Length == 0 || ComTexto(m)) && !m.ContainsGenericParameters && Proprio(m))
+                .Select(m => m.Name + (ComTexto(m) ? " <texto>" : string.Empty)).Distinct();
             Console.WriteLine("  Métodos: " + (metodos.Any() ? string.Join(", ", metodos) : "(nenhum)"));
             return true;
         }
@@ -216,6 +217,10 @@ namespace Solribex.Host
             foreach (var quadro in (erro.StackTrace ?? string.Empty).Split('\n').Take(4))
                 Console.WriteLine("   " + quadro.Trim());
         }
+
+        /// <summary>A method that takes one text, as a list row passes its name when touched.</summary>
+        private static bool ComTexto(MethodInfo metodo)
+            => metodo.GetParameters().Length == 1 && metodo.GetParameters()[0].ParameterType == typeof(string);
 
         private static bool Proprio(MethodInfo metodo)
         {

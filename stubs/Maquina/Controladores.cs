@@ -108,6 +108,20 @@ namespace Solribex.Maquina.Controladores.Mensagens.Controladores.Eventos
 
         public IdentidadeDispositivoControlando Identidade { get; }
     }
+
+    /// <summary>Raised by the device when it changes a fertiliser controller's parameters itself (the RPM test).</summary>
+    public sealed class ParametrosControladorFertilAlterados
+    {
+        public ParametrosControladorFertilAlterados(IdentidadeDispositivoControlando identidade, ParametroTipoAplicacaoFertil parametros)
+        {
+            Identidade = identidade;
+            Parametros = parametros;
+        }
+
+        public IdentidadeDispositivoControlando Identidade { get; }
+
+        public ParametroTipoAplicacaoFertil Parametros { get; }
+    }
 }
 
 namespace Solribex.Maquina.Controladores.Mensagens.ModuloFertil.Controle

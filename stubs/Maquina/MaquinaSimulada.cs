@@ -253,11 +253,14 @@ namespace Solribex.Maquina
             return NoControladorFertil(mensagem.Identidade, e => e.Quantidade = Math.Max(0f, e.Quantidade - mensagem.Voltas * calibracao));
         }
 
-        private Task<AvisosControlador> TesteRpm(ComandoFertilRPM mensagem)
+        private async Task<AvisosControlador> TesteRpm(ComandoFertilRPM mensagem)
         {
             if (mensagem.Rpm <= 0f)
-                return Task.FromResult(AvisosControlador.ParametroInvalido);
-            return NoControladorFertil(mensagem.Identidade, e => Parametros(mensagem.Identidade).RpmLimiteMaximoP1 = Math.Min(mensagem.Rpm, RpmMaximoMotor));
+                return AvisosControlador.ParametroInvalido;
+            var aviso = await NoControladorFertil(mensagem.Identidade, e => Parametros(mensagem.Identidade).RpmLimiteMaximoP1 = Math.Min(mensagem.Rpm, RpmMaximoMotor));
+            if (aviso == AvisosControlador.Ok)
+                await bus.Publish(new ParametrosControladorFertilAlterados(mensagem.Identidade, Parametros(mensagem.Identidade).Clone()));
+            return aviso;
         }
 
         private Result<TabelaDoseMinimaMaxima, AvisosControlador> TabelaDose(ObterTabelaDoseMinimaMaxima mensagem)

@@ -13,6 +13,7 @@ using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.Sensor
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposAplicacao;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloFertil.TiposControlador;
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
+using Solribex.Maquina.Controladores.Mensagens.Controladores.Eventos;
 using Solribex.Maquina.Controladores.Mensagens.ModuloFertil.Controle;
 using Solribex.Maquina.Controladores.ModeloAplicacao;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos;
@@ -120,6 +121,7 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
     public abstract class ModeloAplicacaoControladorFertil : ModeloAplicacaoControlador
     {
         private readonly IDisposable inscricao;
+        private readonly IDisposable inscricaoParametros;
         private float? quantidadeInformada;
 
         protected ModeloAplicacaoControladorFertil(Bus bus, SessaoDoDispositivo sessaoDoDispositivo)
@@ -135,6 +137,7 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
             ComandoAlterarComando = new SynchronizedCommand(AlterarComando);
 
             inscricao = bus.RegisterEventHandler<IndicadoresFertilAlterados>(AoAlterarIndicadores);
+            inscricaoParametros = bus.RegisterEventHandler<ParametrosControladorFertilAlterados>(AoAlterarParametros);
             Indicadores.PropertyChanged += AoAlterarIndicadorPelaAplicacao;
         }
 
@@ -158,12 +161,7 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
         protected override async Task AoInicializar()
         {
             if ((await Bus.Send(new ObterDispositivoControlandoFertil(Identidade))).TryGetValue(out var dispositivo, out _))
-            {
-                Parametros = dispositivo.Parametros.Clone();
-                ParametrosEditavel = dispositivo.Parametros.Clone();
-                OnPropertyChanged(nameof(Parametros));
-                OnPropertyChanged(nameof(ParametrosEditavel));
-            }
+                CarregarParametros(dispositivo.Parametros);
 
             if ((await Bus.Send(new ObterTrabalho(SessaoDoDispositivo.Identidade.IdentidadeDispositivo, SessaoDoDispositivo.IdentidadeTrabalho))).TryGetValue(out var trabalho, out _))
             {
@@ -172,6 +170,22 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
             }
 
             await Bus.Send(new AlterarComandoControladorFertil(Identidade, ComandoAtual.Clone()));
+        }
+
+        private void CarregarParametros(ParametroTipoAplicacaoFertil parametros)
+        {
+            Parametros = parametros.Clone();
+            ParametrosEditavel = parametros.Clone();
+            OnPropertyChanged(nameof(Parametros));
+            OnPropertyChanged(nameof(ParametrosEditavel));
+        }
+
+        /// <summary>The device changed the parameters itself: the model takes them, as at start.</summary>
+        private Task AoAlterarParametros(ParametrosControladorFertilAlterados evento, CancellationToken cancellationToken)
+        {
+            if (evento.Identidade == Identidade)
+                CarregarParametros(evento.Parametros);
+            return Task.CompletedTask;
         }
 
         private async Task AlterarParametro()
@@ -210,7 +224,11 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Fertil
                 Bus.Send(new AlterarQuantidadeProdutoFertil(Identidade, Indicadores.QuantidadeProduto1.Value)).Wait();
         }
 
-        public override void Dispose() => inscricao.Dispose();
+        public override void Dispose()
+        {
+            inscricao.Dispose();
+            inscricaoParametros.Dispose();
+        }
     }
 
     public class ModeloAplicacaoControladorFertilMotorHidraulico : ModeloAplicacaoControladorFertil

@@ -175,7 +175,7 @@ namespace Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo
 
         private async Task Guardar(string tipo, IReadOnlyList<Position2D> pontos)
         {
-            var nome = $"{tipo} {LinhasAbGuardadas.Count + 1}";
+            var nome = $"{tipo} {LinhasAbGuardadas.Select(l => int.TryParse(l.Substring(l.LastIndexOf(' ') + 1), out var numero) ? numero : 0).DefaultIfEmpty().Max() + 1}";
             UltimoAviso = await Bus.Send(new GuardarLinhaAb(SessaoDoDispositivo.Identidade.IdentidadeDispositivo, nome, pontos));
             if (UltimoAviso != AvisosControlador.Ok)
                 return;

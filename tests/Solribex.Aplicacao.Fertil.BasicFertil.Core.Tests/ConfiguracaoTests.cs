@@ -146,6 +146,25 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         }
 
         [Fact]
+        public async Task CalibracaoDepoisDoTesteDeRpmGuardaORpmAlcancado()
+        {
+            var terminal = Ligado();
+            var (rpm, _) = terminal.Abrir<TesteDeRpmMaximoSecaoViewModel>();
+            rpm.TesteRpmMaximo = 90f;
+            var teste = rpm.TaskBtnAlertaRpm();
+            terminal.ResponderAviso(OpcoesAvisoSistema.Confirmar);
+            await teste;
+
+            var (peso, execucao) = terminal.Abrir<TesteDeCalibracaoSecaoViewModel>();
+            peso.NumPesoTotalColetado = 30f;
+            peso.BtnConfirmar.Execute(null);
+            await execucao;
+            var (avaliacao, _) = terminal.Abrir<AvaliarCalibracaoSecaoViewModel>();
+
+            Assert.Equal(270f.ToString(), avaliacao.ListadeAvaliarCalibracaoDataGrid.Single(l => l.Velocidade == "10").Maxima);
+        }
+
+        [Fact]
         public void AvaliacaoDaCalibracaoPreencheATabelaDeDoses()
         {
             var terminal = Ligado();
