@@ -22,14 +22,12 @@ namespace Solribex.Dominio.Aplicacao.Workers
             this.laco = laco;
         }
 
-        public Task Execution { get; private set; } = Task.CompletedTask;
-
         public void Start()
         {
             Stop();
             cancelamento = new CancellationTokenSource();
             var token = cancelamento.Token;
-            Execution = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 try
                 {

@@ -73,8 +73,8 @@ namespace Solribex.Aplicacao.Login.Apresentacao.Login.PainelDeControle
     /// <summary>The user's login session; disposing it logs the user out.</summary>
     public class CicloDeVidaLogin : IDisposable
     {
-        public bool Encerrado { get; private set; }
-
-        public void Dispose() => Encerrado = true;
+        public void Dispose()
+        {
+        }
     }
 }

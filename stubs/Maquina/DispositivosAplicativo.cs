@@ -49,8 +49,6 @@ namespace Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.Dispo
         public IdentidadeDispositivo IdentidadeDispositivo { get; }
 
         public TParametros Parametros { get; set; }
-
-        public DispositivoAplicativo<TParametros> Clone() => new DispositivoAplicativo<TParametros>(IdentidadeDispositivo, (TParametros)Parametros.Clone());
     }
 
     public sealed class ObterOuInicializarDispositivoAplicativo<TParametros> : IMessage<Result<DispositivoAplicativo<TParametros>, AvisosDispositivoAplicativo>>

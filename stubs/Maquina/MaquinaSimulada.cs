@@ -100,11 +100,6 @@ namespace Solribex.Maquina
             }
         }
 
-        public IReadOnlyList<Alarme> Alarmes
-        {
-            get { lock (trava) return alarmes.ToList(); }
-        }
-
         /// <summary>Lets the given time pass: applying controllers use product and cover area.</summary>
         public void Avancar(TimeSpan intervalo)
         {

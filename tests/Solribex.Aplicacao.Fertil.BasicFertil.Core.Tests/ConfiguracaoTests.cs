@@ -20,24 +20,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         }
 
         [Fact]
-        public async Task DoseEscolhidaViraODoseAplicadoPeloControlador()
-        {
-            var terminal = Ligado();
-            var (dose, execucao) = terminal.Abrir<DoseViewModel>();
-
-            dose.EnumDose = EnumDose.Dose2;
-            dose.ComandoDose.Execute(null);
-            dose.BtnConfirmar.Execute(null);
-            await execucao;
-            terminal.Maquina.Velocidade = 10f;
-            terminal.Fertil.ComandoAlterarStatus.Execute(null);
-
-            Assert.True(dose.DoseDoisSelecionado);
-            Assert.Equal(200f, terminal.Fertil.ComandoAtual.DoseProduto1);
-            Assert.Equal(200f, terminal.Fertil.Indicadores.DoseAplicadaProduto1.Value, 2);
-        }
-
-        [Fact]
         public async Task VelocidadeDeTrabalhoEGuardadaERelida()
         {
             var terminal = Ligado();

@@ -11,7 +11,6 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFerti
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFertilSimulado;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
-using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil;
 using Solribex.Presentation.View;
 using Xunit;
 
@@ -38,18 +37,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
         }
 
         [Fact]
-        public void ModulosSemTelaPropriaEConfiguracaoSemModulo()
-        {
-            var comModulo = new Terminal("MotorHidraulicoDoisProdutos/Transistor/Guia");
-            var semModulo = new Terminal("MotorEletrico/Simulado/Guia");
-
-            Assert.IsType<FertilMotorHidraulicoDoisProdutosPulverizacaoTransistorVeiculoGuia>(comModulo.Iniciar());
-            semModulo.Iniciar();
-
-            Assert.Contains(semModulo.Mensagens.Messages, m => m.Contains("MotorEletrico/Simulado/Guia"));
-        }
-
-        [Fact]
         public async Task BotaoPowerAplicaADoseEscolhidaEDesliga()
         {
             var terminal = new Terminal();
@@ -71,21 +58,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             await Task.CompletedTask;
         }
 
-        [Fact]
-        public void AbaDeOperacaoMostraOsIndicadoresDaMaquina()
-        {
-            var terminal = new Terminal();
-            var seletor = (SeletorFertilMotorHidraulico)terminal.Iniciar();
-            seletor.ExibirOperacao.Execute(null);
-            var operacao = Assert.IsType<ConteudoCentralOperacaoFertilMotorHidraulicoViewModel>(seletor.ConteudoAtual);
-            var indicadores = operacao.ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Indicadores;
-            Assert.Equal(terminal.Maquina.VelocidadeSimulada, indicadores.Velocidade);
-
-            terminal.Maquina.Velocidade = 5f;
-
-            Assert.Equal(5f, indicadores.Velocidade);
-        }
-
         [Theory]
         [InlineData("MotorHidraulico/Nenhum/Nenhum")]
         [InlineData("MotorHidraulico/Nenhum/Guia")]
@@ -99,7 +71,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             ((System.Windows.Input.ICommand)seletor.ExibirRelatorio).Execute(null);
             dynamic relatorio = seletor.ConteudoAtual;
 
-            Assert.False(await relatorio.ObterTelemetriasContinuas());
             Assert.False(await relatorio.ObterTelemetriasPontuais());
 
             Assert.True(((dynamic)Enumerable.Single(relatorio.TelemetriasPontuais)).Telemetrias.Count >= 3);

@@ -10,7 +10,6 @@ using Solribex.Maquina.Embarcado.Componente.Mensagens.ModuloBasico.SensoresPosic
 using Solribex.Maquina.Embarcado.Componente.Mensagens.ModuloBasico.SensoresPosicao.Dados;
 using Solribex.Maquina.Embarcado.Componente.Mensagens.ModuloBasico.SensoresPosicao.Eventos;
 using Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens.ModuloBasico.SensoresPosicao;
-using Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens.ModuloBasico.SensoresPosicao.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosAplicando;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosAplicando.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosAplicando.Eventos;
@@ -35,7 +34,7 @@ namespace Solribex.Maquina
         private readonly Dictionary<IdentidadeComponenteTeorico, ComponenteTeorico> componentes = new Dictionary<IdentidadeComponenteTeorico, ComponenteTeorico>();
         private readonly Dictionary<IdentidadeDispositivoAplicando, DispositivoAplicando> aplicando = new Dictionary<IdentidadeDispositivoAplicando, DispositivoAplicando>();
         private readonly Dictionary<IdentidadeDispositivoControlando, DispositivoControlando> controlando = new Dictionary<IdentidadeDispositivoControlando, DispositivoControlando>();
-        private readonly Dictionary<IdentidadeComponenteTeorico, SimulacaoSensorPosicao> simulacoes = new Dictionary<IdentidadeComponenteTeorico, SimulacaoSensorPosicao>();
+        private readonly HashSet<IdentidadeComponenteTeorico> simulados = new HashSet<IdentidadeComponenteTeorico>();
         private Position2D posicaoAnterior;
         private Degree rumo;
 
@@ -74,12 +73,12 @@ namespace Solribex.Maquina
             {
                 if (!mensagem.Simular)
                 {
-                    if (!simulacoes.Remove(mensagem.Identidade))
+                    if (!simulados.Remove(mensagem.Identidade))
                         return AvisosSensorPosicao.SensorPosicaoNaoSimulado;
                 }
                 else if (componentes.TryGetValue(mensagem.Identidade, out ComponenteTeorico componente) && componente.IdentidadeTipoComponente == FabricaIdentidadeTipoComponente.SensorPosicao)
                 {
-                    simulacoes[mensagem.Identidade] = new SimulacaoSensorPosicao(mensagem.Tipo, mensagem.Ip, mensagem.PortaEntrada, mensagem.PortaSaida);
+                    simulados.Add(mensagem.Identidade);
                 }
                 else
                 {
@@ -106,7 +105,7 @@ namespace Solribex.Maquina
                 if (leste != 0d || norte != 0d)
                     rumo = new Degree((Math.Atan2(leste, norte) * 180d / Math.PI + 360d) % 360d);
                 posicaoAnterior = posicao;
-                sensores = simulacoes.Keys.ToList();
+                sensores = simulados.ToList();
             }
 
             var status = new StatusSensorPosicao(posicao, rumo, new KilometrePerHour(maquina.Velocidade));

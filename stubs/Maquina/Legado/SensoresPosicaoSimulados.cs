@@ -42,8 +42,8 @@ namespace Solribex.Maquina.Embarcado.Componente.Mensagens.ModuloBasico.SensoresP
 
 namespace Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens.ModuloBasico.SensoresPosicao
 {
-    /// <summary>Starts (Simular) or stops simulating a theoretical position sensor. The address and ports are kept
-    /// with the simulation; the stand-in never connects to them.</summary>
+    /// <summary>Starts (Simular) or stops simulating a theoretical position sensor. The stand-in never connects
+    /// to the address and ports.</summary>
     public sealed record AlterarSimulacaoSensorPosicao(IdentidadeDispositivo IdentidadeDispositivo, IdentidadeComponenteTeorico Identidade, AlterarSimulacaoSensorPosicao.TipoSimulacaoSensorPosicao Tipo, bool Simular, string Ip, int PortaEntrada, int PortaSaida) : IMessage<AvisosSensorPosicao>
     {
         public enum TipoSimulacaoSensorPosicao
@@ -51,12 +51,4 @@ namespace Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens.ModuloBasico.Se
             FlightGear,
         }
     }
-}
-
-namespace Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens.ModuloBasico.SensoresPosicao.Dados
-{
-    using Tipo = Solribex.Maquina.Embarcado.ComponenteTeorico.Mensagens.ModuloBasico.SensoresPosicao.AlterarSimulacaoSensorPosicao.TipoSimulacaoSensorPosicao;
-
-    /// <summary>How a simulated position sensor was asked to run.</summary>
-    public sealed record SimulacaoSensorPosicao(Tipo Tipo, string Ip, int PortaEntrada, int PortaSaida);
 }

@@ -1,11 +1,9 @@
 // Stand-in for the machine's telemetry: the observable collections the report and map screens fill from the
-// telemetry queries, the continuous records' map geometry and legend, and the alarm-pointing collections.
+// telemetry queries, the continuous records' legend, and the alarm-pointing collections.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Solribex.Maquina.Mensagens.ModuloControlador.Alarmes.Dados;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua.Dados;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.Dados;
 using Solribex.Mathematics.Model.Dimensions.Length;
 using Solribex.Mathematics.Model.Drawing;
@@ -94,14 +92,9 @@ namespace Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasIntermi
 
 namespace Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasContinua
 {
-    /// <summary>Continuous records as map strips, painted with <see cref="Legenda"/>.</summary>
-    public sealed class ColecaoTelemetriaContinua : ColecaoTelemetria<TelemetriaContinuaGeometria>
+    /// <summary>Continuous records on the map, painted with <see cref="Legenda"/>.</summary>
+    public sealed class ColecaoTelemetriaContinua
     {
-        public ColecaoTelemetriaContinua(IEnumerable<TelemetriaContinua> telemetrias)
-            : base(telemetrias.Select(t => new TelemetriaContinuaGeometria(t)))
-        {
-        }
-
         public LegendWithPaint Legenda { get; set; }
     }
 }
@@ -174,28 +167,16 @@ namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.
 
 namespace Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ApontamentosAlarme
 {
-    /// <summary>Alarms recorded by the device, in the order given.</summary>
+    /// <summary>Alarms recorded by the device.</summary>
     public sealed class ColecaoApontamentoAlarme
     {
-        public ColecaoApontamentoAlarme(IEnumerable<Alarme> alarmes)
-        {
-            Alarmes = new ObservableCollection<Alarme>(alarmes);
-        }
-
-        public ObservableCollection<Alarme> Alarmes { get; }
     }
 }
 
 namespace Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ApontamentosAlarmeResumido
 {
-    /// <summary>The latest alarm of each name among those given.</summary>
+    /// <summary>The latest alarm of each name.</summary>
     public sealed class ColecaoApontamentoAlarmeResumido
     {
-        public ColecaoApontamentoAlarmeResumido(IEnumerable<Alarme> alarmes)
-        {
-            Alarmes = new ObservableCollection<Alarme>(alarmes.GroupBy(a => a.Nome).Select(g => g.Last()));
-        }
-
-        public ObservableCollection<Alarme> Alarmes { get; }
     }
 }

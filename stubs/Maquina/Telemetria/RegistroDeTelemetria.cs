@@ -13,7 +13,6 @@ using Solribex.Maquina.Mensagens.ModuloCapacidade.Trabalhos.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Dados;
 using Solribex.Maquina.Mensagens.ModuloControlador.TiposAplicacao.Dados;
 using Solribex.Maquina.Mensagens.ModuloOperacao;
-using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua.Dados;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida;
 using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.Dados;
@@ -32,7 +31,7 @@ namespace Solribex.Maquina
 {
     /// <summary>
     /// Records telemetry from the controllers' indicator events: while applying, a point per event and a continuous
-    /// strip per move between two successive points; an intermittent record per pass (application start to stop).
+    /// record per move between two successive points; an intermittent record per pass (application start to stop).
     /// The summarised kinds are worked out from these records when asked for.
     /// </summary>
     public sealed class RegistroDeTelemetria
@@ -60,8 +59,6 @@ namespace Solribex.Maquina
                 bus, r => r.Passadas.Select(p => p.Intermitente), AvisosTelemetriaIntermitente.PaginaInvalida);
             Responder<ObterTodasTelemetriasIntermitenteResumidaPorTrabalhoPorAplicacao, TelemetriaIntermitenteResumida, AvisosTelemetriaIntermitenteResumida>(
                 bus, r => r.Passadas.Count == 0 ? Enumerable.Empty<TelemetriaIntermitenteResumida>() : new[] { ResumirIntermitentes(r.Passadas) }, AvisosTelemetriaIntermitenteResumida.PaginaInvalida);
-            Responder<ObterTodasTelemetriasContinuaPorTrabalhoPorAplicacao, TelemetriaContinua, AvisosTelemetriaContinua>(
-                bus, r => r.Passadas.SelectMany(p => p.Continuas), AvisosTelemetriaContinua.PaginaInvalida);
             Responder<ObterTodasTelemetriasContinuaResumidaPorTrabalhoPorAplicacao, TelemetriaContinuaResumida, AvisosTelemetriaContinuaResumida>(
                 bus, r => r.Passadas.Where(p => p.Continuas.Count > 0).Select(p => ResumirContinuas(p.Continuas)), AvisosTelemetriaContinuaResumida.PaginaInvalida);
         }
@@ -83,34 +80,24 @@ namespace Solribex.Maquina
 
                 if (passada == null)
                 {
-                    registro.Atual = passada = new Passada(new TelemetriaIntermitente(agora, null, evento.Posicao, null), evento.Area.GetValueOrDefault());
+                    registro.Atual = passada = new Passada(new TelemetriaIntermitente(agora, null, evento.Posicao, null));
                     registro.Passadas.Add(passada);
                 }
                 else
                 {
-                    RegistrarTrecho(registro, passada, evento, agora);
+                    RegistrarTrecho(passada, evento, agora);
                 }
 
                 passada.Pontuais.Add(new TelemetriaPontual(evento.Posicao, evento.DoseAplicada.GetValueOrDefault(), evento.Velocidade.GetValueOrDefault(), agora));
-                passada.UltimaArea = evento.Area ?? passada.UltimaArea;
             }
         }
 
-        /// <summary>
-        /// The strip from the previous applying point to this one, if the vehicle moved. Its width is the area applied
-        /// meanwhile over the distance; when no area was added it keeps the last width worked out (0 until there is one).
-        /// </summary>
-        private static void RegistrarTrecho(Registro registro, Passada passada, IndicadoresFertilAlterados evento, DateTime agora)
+        /// <summary>The move from the previous applying point to this one, if the vehicle moved.</summary>
+        private static void RegistrarTrecho(Passada passada, IndicadoresFertilAlterados evento, DateTime agora)
         {
             TelemetriaPontual anterior = passada.Pontuais[passada.Pontuais.Count - 1];
-            double distancia = Distancia(anterior.Posicao, evento.Posicao);
-            if (distancia <= 0d)
-                return;
-            double areaM2 = (evento.Area.GetValueOrDefault(passada.UltimaArea) - passada.UltimaArea) * 10000d;
-            if (areaM2 > 0d)
-                registro.Largura = areaM2 / distancia;
-            var faixa = FabricaTelemetriaContinuaResumidaGeometrica.Faixa(new[] { anterior.Posicao, evento.Posicao }, registro.Largura);
-            passada.Continuas.Add(new TelemetriaContinua(anterior.Posicao, evento.Posicao, anterior.DataHora, agora, anterior.Dose, new Metre(registro.Largura), faixa));
+            if (Distancia(anterior.Posicao, evento.Posicao) > 0d)
+                passada.Continuas.Add(new TelemetriaContinua(anterior.Posicao, evento.Posicao, anterior.DataHora, agora, anterior.Dose));
         }
 
         /// <summary>A stopped controller ends the passes it left open.</summary>
@@ -181,17 +168,13 @@ namespace Solribex.Maquina
 
             /// <summary>The pass in progress, or null when not applying.</summary>
             public Passada Atual { get; set; }
-
-            /// <summary>Last applied width worked out (m).</summary>
-            public double Largura { get; set; }
         }
 
         private sealed class Passada
         {
-            public Passada(TelemetriaIntermitente intermitente, float area)
+            public Passada(TelemetriaIntermitente intermitente)
             {
                 Intermitente = intermitente;
-                UltimaArea = area;
             }
 
             public TelemetriaIntermitente Intermitente { get; set; }
@@ -199,9 +182,6 @@ namespace Solribex.Maquina
             public List<TelemetriaPontual> Pontuais { get; } = new List<TelemetriaPontual>();
 
             public List<TelemetriaContinua> Continuas { get; } = new List<TelemetriaContinua>();
-
-            /// <summary>Area applied (ha) at the last applying point.</summary>
-            public float UltimaArea { get; set; }
         }
     }
 }

@@ -69,21 +69,8 @@ namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasIntermitenteResum
 
 namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua.Dados
 {
-    /// <summary>The strip covered between two successive applying points, with the dose applied on it.</summary>
-    public sealed record TelemetriaContinua(Position2D Inicio, Position2D Fim, DateTime DataHoraInicio, DateTime DataHoraFim, float Dose, Metre Largura, GeoPolygon2D Geometria);
-
-    /// <summary>A continuous record as the map shows it.</summary>
-    public sealed class TelemetriaContinuaGeometria
-    {
-        public TelemetriaContinuaGeometria(TelemetriaContinua telemetria)
-        {
-            Telemetria = telemetria;
-        }
-
-        public TelemetriaContinua Telemetria { get; }
-
-        public GeoPolygon2D Geometria => Telemetria.Geometria;
-    }
+    /// <summary>The move between two successive applying points, with the dose applied on it.</summary>
+    public sealed record TelemetriaContinua(Position2D Inicio, Position2D Fim, DateTime DataHoraInicio, DateTime DataHoraFim, float Dose);
 }
 
 namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.Dados
@@ -166,26 +153,6 @@ namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasIntermitenteResum
         : ObterTodasTelemetriasPorTrabalhoPorAplicacao<TelemetriaIntermitenteResumida, AvisosTelemetriaIntermitenteResumida>(identidadeDispositivo, identidadeTrabalhoPorAplicacao, inicio, quantidade, maisRecentesPrimeiro)
     {
         public ObterTodasTelemetriasIntermitenteResumidaPorTrabalhoPorAplicacao(IdentidadeDispositivo identidadeDispositivo, IdentidadeTrabalhoPorAplicacao identidadeTrabalhoPorAplicacao, int inicio, int quantidade)
-            : this(identidadeDispositivo, identidadeTrabalhoPorAplicacao, inicio, quantidade, false)
-        {
-        }
-    }
-}
-
-namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua
-{
-    using Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinua.Dados;
-
-    public enum AvisosTelemetriaContinua
-    {
-        Nenhum = 0,
-        PaginaInvalida,
-    }
-
-    public sealed class ObterTodasTelemetriasContinuaPorTrabalhoPorAplicacao(IdentidadeDispositivo identidadeDispositivo, IdentidadeTrabalhoPorAplicacao identidadeTrabalhoPorAplicacao, int inicio, int quantidade, bool maisRecentesPrimeiro)
-        : ObterTodasTelemetriasPorTrabalhoPorAplicacao<TelemetriaContinua, AvisosTelemetriaContinua>(identidadeDispositivo, identidadeTrabalhoPorAplicacao, inicio, quantidade, maisRecentesPrimeiro)
-    {
-        public ObterTodasTelemetriasContinuaPorTrabalhoPorAplicacao(IdentidadeDispositivo identidadeDispositivo, IdentidadeTrabalhoPorAplicacao identidadeTrabalhoPorAplicacao, int inicio, int quantidade)
             : this(identidadeDispositivo, identidadeTrabalhoPorAplicacao, inicio, quantidade, false)
         {
         }

@@ -16,8 +16,6 @@ namespace Solribex.Mathematics.Model.Geographic
             this.vertices = vertices.ToArray();
         }
 
-        public IReadOnlyList<Position2D> Vertices => vertices;
-
         /// <summary>The vertices in degrees (X = longitude, Y = latitude), in the same order.</summary>
         public IReadOnlyList<Point2D> ToDegreePolygon()
         {
