@@ -117,7 +117,7 @@ namespace Solribex.Host
             else if (((argumento == null ? null : tipo?.GetMethod(membro, BindingFlags.Public | BindingFlags.Instance, new[] { typeof(string) }))
                 ?? tipo?.GetMethod(membro, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes)) is MethodInfo metodo)
             {
-                tarefa = metodo.Invoke(objeto, metodo.GetParameters().Length == 0 ? null : new object[] { argumento }) as Task;
+                tarefa = metodo.Invoke(objeto, ComTexto(metodo) ? new object[] { argumento } : null) as Task;
             }
             else if (prop != null && typeof(ICommand).IsAssignableFrom(prop.PropertyType))
             {

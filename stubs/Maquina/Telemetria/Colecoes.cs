@@ -141,7 +141,7 @@ namespace Solribex.Maquina.Mensagens.ModuloOperacao.TelemetriasContinuaResumida.
         /// The strip of the given width centred on the path: each vertex is offset half the width to each side,
         /// square to the direction from its previous to its next vertex; left side forward, right side back.
         /// </summary>
-        internal static GeoPolygon2D Faixa(IReadOnlyList<Position2D> caminho, double largura)
+        private static GeoPolygon2D Faixa(IReadOnlyList<Position2D> caminho, double largura)
         {
             var esquerda = new List<Position2D>();
             var direita = new List<Position2D>();
