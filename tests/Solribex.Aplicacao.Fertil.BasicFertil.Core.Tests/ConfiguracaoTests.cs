@@ -88,24 +88,27 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             Assert.Equal(6500f, terminal.Fertil.Indicadores.QuantidadeProduto1);
         }
 
-        [Fact]
-        public async Task TesteDeCalibracaoGiraOMotorDaMaquina()
+        [Theory]
+        [InlineData(OpcoesAvisoSistema.Confirmar, 5000f - 50 * 0.5f)]
+        [InlineData(OpcoesAvisoSistema.Cancelar, 5000f)]
+        public async Task TesteDeCalibracaoGiraOMotorDaMaquinaSeConfirmado(OpcoesAvisoSistema resposta, float quantidade)
         {
             var terminal = Ligado();
             var (tela, _) = terminal.Abrir<TesteDeCalibracaoSecaoViewModel>();
 
             var teste = tela.TaskBtnAlertaCalibracao();
-            terminal.ResponderAviso(OpcoesAvisoSistema.Confirmar);
+            terminal.ResponderAviso(resposta);
             await teste;
 
-            Assert.Equal(5000f - 50 * 0.5f, terminal.Fertil.Indicadores.QuantidadeProduto1);
+            Assert.Equal(quantidade, terminal.Fertil.Indicadores.QuantidadeProduto1);
             Assert.Empty(terminal.Mensagens.Messages);
         }
 
         [Theory]
-        [InlineData(1000f, "")]
-        [InlineData(0f, "ParametroInvalido")]
-        public async Task TesteDeRpmMostraORpmAlcancadoOuARecusaDaMaquina(float rpmPedido, string recusa)
+        [InlineData(1000f, OpcoesAvisoSistema.Confirmar, 140f, "")]
+        [InlineData(1000f, OpcoesAvisoSistema.Cancelar, 0f, "")]
+        [InlineData(0f, OpcoesAvisoSistema.Confirmar, 0f, "ParametroInvalido")]
+        public async Task TesteDeRpmMostraORpmAlcancadoOuARecusaDaMaquina(float rpmPedido, OpcoesAvisoSistema resposta, float rpmReal, string recusa)
         {
             var terminal = Ligado();
             terminal.Maquina.RpmMaximoMotor = 140f;
@@ -113,12 +116,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             tela.TesteRpmMaximo = rpmPedido;
 
             var teste = tela.TaskBtnAlertaRpm();
-            terminal.ResponderAviso(OpcoesAvisoSistema.Confirmar);
+            terminal.ResponderAviso(resposta);
             await teste;
 
             if (recusa.Length == 0)
             {
-                Assert.Equal(140f, tela.TesteRpmReal);
+                Assert.Equal(rpmReal, tela.TesteRpmReal);
                 Assert.Empty(terminal.Mensagens.Messages);
             }
             else

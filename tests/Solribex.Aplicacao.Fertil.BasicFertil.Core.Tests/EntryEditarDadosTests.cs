@@ -24,5 +24,17 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             Assert.Equal(esperado, await execucao);
             Assert.Null(navegacao.Top);
         }
+
+        [Fact]
+        public async Task EntradaDeOutroTipoEConvertidaParaASaida()
+        {
+            var navegacao = new NavigationController();
+            var editor = new EntryEditarDadosViewModel<int, float>(navegacao);
+            var execucao = navegacao.PushAsync(new PresenterBase<EntryEditarDadosViewModel<int, float>, int, float>(editor), 2);
+
+            Assert.Equal(2f, editor.ValorBindado);
+            editor.BtnVoltar.Execute(null);
+            Assert.Equal(2f, await execucao);
+        }
     }
 }

@@ -10,6 +10,7 @@ using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFerti
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFertilNenhum;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloFertilSimulado;
 using Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp;
+using Solribex.Aplicacao.Login.Apresentacao.AvisoSistema;
 using Solribex.Maquina.Controladores.ModeloAplicacao.Veiculo;
 using Solribex.Presentation.View;
 using Xunit;
@@ -116,6 +117,24 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             Assert.Null(terminal.Fertil.Controlador);
             Assert.Null(veiculo.Controlador);
             Assert.DoesNotContain((object)seletor, terminal.Navegacao.Stack);
+        }
+
+        [Fact]
+        public async Task BordaduraFechadaPodeSerCriadaDeNovo()
+        {
+            var terminal = new Terminal("MotorHidraulico/Nenhum/Guia");
+            var seletor = (SeletorFertilMotorHidraulicoPulverizacaoNenhumVeiculoGuia)terminal.Iniciar();
+            var veiculo = seletor.ModeloAplicacaoControladorVeiculoGuia;
+            seletor.BotaoCriarBordadura.Execute(null);
+            await Terminal.Esperar(() => veiculo.GravandoBordadura);
+
+            seletor.BotaoCriarBordadura.Execute(null);
+            terminal.ResponderAviso(OpcoesAvisoSistema.Confirmar);
+            await Terminal.Esperar(() => !veiculo.GravandoBordadura);
+            seletor.BotaoCriarBordadura.Execute(null);
+
+            await Terminal.Esperar(() => veiculo.GravandoBordadura);
+            Assert.IsNotType<ModeloApresentacaoAvisoSistema>(terminal.Navegacao.Top);
         }
 
         [Fact]

@@ -187,8 +187,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     PortasSeriaisDetectadas.Add("/dev/cu.usbserial-14410");
                     PortasSeriaisDetectadas.Add("COM1");
                     PortasSeriaisDetectadas.Add("COM2");
-                    PortasSeriaisDetectadas.Add("dev/ttyHSL0");
-                    PortasSeriaisDetectadas.Add("dev/ttyHSL1");
+                    PortasSeriaisDetectadas.Add("/dev/ttyHSL0");
+                    PortasSeriaisDetectadas.Add("/dev/ttyHSL1");
                 }
             }, portasEncontradas);
         }
@@ -221,9 +221,9 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     this.ModeloAplicacaoControladorFertilMotorHidraulico.SessaoDoDispositivo.Identidade.IdentidadeDispositivo,
                     false,
                     this.DispositivoAplicativo.Parametros.Porta,
-                    this.DispositivoAplicativo.Parametros.Baudrate.Value,
+                    this.DispositivoAplicativo.Parametros.Baudrate.GetValueOrDefault(),
                     true,
-                    this.DispositivoAplicativo.Parametros.TipoAntena.Value));
+                    this.DispositivoAplicativo.Parametros.TipoAntena.GetValueOrDefault()));
 
             if (avisoSimulador != AvisosComponenteSimulado.Sucesso)
                 await this.MessageDialog.ShowAsync(avisoSimulador.ToString(), "Erro ao Finalizar a porta Serial");

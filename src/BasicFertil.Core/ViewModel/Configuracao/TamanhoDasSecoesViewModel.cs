@@ -27,8 +27,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             comandoBtnConfirmar = new SynchronizedCommand(TaskBtnConfirmar);
             comandoBtnVoltar = new SynchronizedCommand(TaskBtnVoltar);
             this.navigationController = navigationController;
-            ValorBindado = (TOutPut)(object)default(int);
-            valorAntigo = (TInput)(object)default(int);
+            ValorBindado = (TOutPut)Convert.ChangeType(default(int), typeof(TOutPut), System.Globalization.CultureInfo.CurrentCulture);
+            valorAntigo = (TInput)Convert.ChangeType(default(int), typeof(TInput), System.Globalization.CultureInfo.CurrentCulture);
         }
 
         #region Atributos Bindados
@@ -55,7 +55,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         #region Ciclo de Vida do Modelo
         protected override Task OnRunStarting(TInput input)
         {
-            ValorBindado = (TOutPut)(object)input;
+            ValorBindado = (TOutPut)Convert.ChangeType(input, typeof(TOutPut), System.Globalization.CultureInfo.CurrentCulture);
             valorAntigo = input;
             return Task.CompletedTask;
         }

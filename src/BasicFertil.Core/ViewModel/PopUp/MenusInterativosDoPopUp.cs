@@ -499,6 +499,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             configurarTanqueProduto?.Dispose();
             configuracaoEnderecoSensorDeTrabalho?.Dispose();
             encherTanque?.Dispose();
+            motorConfiguracaoAvancada?.Dispose();
+            avaliarCalibracaoProduto?.Dispose();
             }
 
         protected override Task OnRunStarting(Void input)

@@ -93,10 +93,15 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
                 ComandoInformacaoGps?.Dispose();
                 ComandoConfigurarSensorDeTrabalho?.Dispose();
                 ComandoConfigurarVelocidadeDeTrabalho?.Dispose();
+                ComandoConfigurarAntena?.Dispose();
+                ComandoInformacaoDoDispositivo?.Dispose();
+                ComandoConfiguracao?.Dispose();
                 ((IDisposable)informacaoDoGps)?.Dispose();
                 ((IDisposable)informacaoDoSistema)?.Dispose();
                 ((IDisposable)configurarSensorDeTrabalho)?.Dispose();
                 ((IDisposable)configurarVelocidadeDeTrabalho)?.Dispose();
+                ((IDisposable)configurarAntena)?.Dispose();
+                ((IDisposable)configuracaoAplicativo)?.Dispose();
             }
         }
 

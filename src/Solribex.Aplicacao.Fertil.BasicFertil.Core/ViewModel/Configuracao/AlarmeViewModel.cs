@@ -100,6 +100,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     Ultimos.Insert(0, new BibliotecaAlarme(item.Nome, item.DataHora, item.Posicao, item.Valor));
                 }
             }
+            else
+            {
+                await MessageDialog.ShowAsync(avisos.ToString(), "Erro ao Obter Alarmes", EventLevel.Error, MessageDialogResult.Ok).WithSync();
+            }
 
             OnPropertyChanged(nameof(ObterTodosAlarmes));
 

@@ -291,12 +291,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
                     return retornoObterTelemetrias.IsError;
                 }
 
+                TelemetriasContinuasResumidas.Clear();
                 if (retornoObterTelemetrias.TryGetValue(out PaginaResultado<TelemetriaContinuaResumida> paginaResultado, out AvisosTelemetriaContinuaResumida avisoTelemetriasContinuasResumidas)
                     && ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Controlador is not null)
                 {
                     var largura = ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Controlador.ConfiguracaoControlador.SessaoDeTrabalho.Secoes.Select(s => s.Largura.Value).Sum();
 
-                    TelemetriasContinuasResumidas.Clear();
                     if (paginaResultado.Itens.Any())
                         TelemetriasContinuasResumidas
                             .Add(new ColecaoTelemetriaContinuaResumida(paginaResultado.Itens.Span.ToArray().Select(x => FabricaTelemetriaContinuaResumidaGeometrica

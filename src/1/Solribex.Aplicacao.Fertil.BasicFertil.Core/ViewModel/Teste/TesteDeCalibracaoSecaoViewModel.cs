@@ -146,8 +146,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste
         {
             // Acordar o pré-aviso
             AvisoSistemaPresenter avisoSistemaPresenter = this.fabricaAvisoSistemaPresenter.Create();
-            _ = await NavigationController.PushAsync<ModeloApresentacaoAvisoSistema, EntradaAvisoSistema, ResultadoAvisoSistema>(avisoSistemaPresenter,
+            ResultadoAvisoSistema resultadoAviso = await NavigationController.PushAsync<ModeloApresentacaoAvisoSistema, EntradaAvisoSistema, ResultadoAvisoSistema>(avisoSistemaPresenter,
                                 new EntradaAvisoSistema(TipoAvisoSistema.Aviso, "Atenção!", "Evite acidentes com o sistema dosador! Prepare o recipiente para coletar o produto. Quer dar 50 voltas no motor e iniciar a Calibração ?"));
+            if (resultadoAviso.OpcaoSelecionada is not OpcoesAvisoSistema.Confirmar)
+                return;
 
             ComandoFertilPeso comando = new ComandoFertilPeso(ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo, ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade, 1,
                 ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Parametros.RpmLimiteMaximoP1.Value, 50, EnumProduto.Um);

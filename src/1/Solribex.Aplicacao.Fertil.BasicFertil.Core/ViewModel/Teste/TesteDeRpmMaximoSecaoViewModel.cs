@@ -194,8 +194,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Teste
         {
             // Acordar o pré-aviso
             AvisoSistemaPresenter avisoSistemaPresenter = this.fabricaAvisoSistemaPresenter.Create();
-            _ = await NavigationController.PushAsync<ModeloApresentacaoAvisoSistema, EntradaAvisoSistema, ResultadoAvisoSistema>(avisoSistemaPresenter,
+            ResultadoAvisoSistema resultadoAviso = await NavigationController.PushAsync<ModeloApresentacaoAvisoSistema, EntradaAvisoSistema, ResultadoAvisoSistema>(avisoSistemaPresenter,
                                 new EntradaAvisoSistema(TipoAvisoSistema.Aviso, "Atenção!", "Evite acidentes com o sistema dosador! Prepare o recipiente para coletar o produto. Quer abrir a válvula ao máximo para Testar o RPM ?"));
+            if (resultadoAviso.OpcaoSelecionada is not OpcoesAvisoSistema.Confirmar)
+                return;
 
             ComandoFertilRPM comando = new ComandoFertilRPM(ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo, ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade, TesteRpmMaximo,EnumProduto.Um);
 

@@ -183,7 +183,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         {
             if (sessaoDoDispositivo is null) return false;
 
-            var avisoSimulador = await Bus.Send(new AlterarSensorPosicaoPrecisoSerial(sessaoDoDispositivo.Identidade.IdentidadeDispositivo, true, "dev/ttyHSL1", 115200, true, TipoSensorPosicao.BaseTIMXPressA1 )).WithSync();
+            var avisoSimulador = await Bus.Send(new AlterarSensorPosicaoPrecisoSerial(sessaoDoDispositivo.Identidade.IdentidadeDispositivo, true, "/dev/ttyHSL1", 115200, true, TipoSensorPosicao.BaseTIMXPressA1 )).WithSync();
 
             if (avisoSimulador != AvisosComponenteSimulado.Ok)
             {

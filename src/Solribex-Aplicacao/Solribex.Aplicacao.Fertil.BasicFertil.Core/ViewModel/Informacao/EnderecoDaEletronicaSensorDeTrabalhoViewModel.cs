@@ -20,7 +20,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Informacao
 
             for (int index = 1; index < 20; index++)
             {
-                this.ListaDeTesteEnderecoEletronica.Add(new TesteEnderecoEletronica( "Disco", "Disco " + index.ToString(CultureInfo.CurrentCulture), "GRV: " + (326497+index).ToString(CultureInfo.CurrentCulture), (248+index).ToString(CultureInfo.CurrentCulture), "Cabo " + index.ToString(CultureInfo.CurrentCulture)));
+                this.ListaDeTesteEnderecoEletronica.Add(new TesteEnderecoEletronica( "Sensor", "Sensor " + index.ToString(CultureInfo.CurrentCulture), "GRV: " + (326497+index).ToString(CultureInfo.CurrentCulture), (248+index).ToString(CultureInfo.CurrentCulture), "Cabo " + index.ToString(CultureInfo.CurrentCulture)));
             }
         }
 

@@ -458,7 +458,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
         public async Task<bool> InicializarSetupPortaSerial(SessaoDoDispositivo sessaoDoDispositivo)
         {
-            if (SessaoDoDispositivo is null) return false;
+            if (sessaoDoDispositivo is null || SessaoDoDispositivo is null) return false;
 
             var consultaDispAplicativo =
                 await RepositorioDispositivoAplicativoVeiculo.ObterOuInicializar(Bus, SessaoDoDispositivo.Identidade.IdentidadeDispositivo,
@@ -476,7 +476,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
                 avisosComponenteSimulado = await Bus.Send(new AlterarSensorPosicaoPrecisoSerial(
                                                               sessaoDoDispositivo.Identidade.IdentidadeDispositivo, true,
-                                                              dispositivoAplicativo.Parametros.Porta ?? "dev/ttyHSL1",
+                                                              dispositivoAplicativo.Parametros.Porta ?? "/dev/ttyHSL1",
                                                               (uint)(dispositivoAplicativo.Parametros.Baudrate ?? 115200), true,
                                                               dispositivoAplicativo.Parametros.TipoAntena ??
                                                               TipoSensorPosicao.PrecisoBasico));
@@ -484,7 +484,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             else
             {
                 avisosComponenteSimulado = await Bus.Send(new AlterarSensorPosicaoPrecisoSerial(sessaoDoDispositivo.Identidade.IdentidadeDispositivo,
-                                                                                              true, "dev/ttyHSL1", 115200, true, TipoSensorPosicao.PrecisoBasico));
+                                                                                              true, "/dev/ttyHSL1", 115200, true, TipoSensorPosicao.PrecisoBasico));
             }
 
             if (avisosComponenteSimulado is not AvisosComponenteSimulado.Sucesso)
@@ -659,6 +659,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
                 if (resultadoAvisoSistemaPresenter.OpcaoSelecionada is OpcoesAvisoSistema.Confirmar)
                 {
                     ModeloAplicacaoControladorVeiculoGuia.ComandoFinalizarBordadura.Execute(new object());
+                    bordaduraCriada = false;
                 }
             }
         }
@@ -794,18 +795,16 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
             }
         }
 
-        private Task TaskRealinhar()
+        private async Task TaskRealinhar()
         {
-            ContextSwitcher.SwitchTo(SynchronizationContext);
+            await ContextSwitcher.SwitchTo(SynchronizationContext);
             navegacao.MenuRealinhamento = !navegacao.MenuRealinhamento;
             navegacao.TimerRealinhar = new Timer(Timer_Callback, null, 5000, -1);
-
-            return Task.CompletedTask;
         }
 
         private void Timer_Callback(object state)
         {
-            navegacao.MenuRealinhamento = !navegacao.MenuRealinhamento;
+            SynchronizationContext.Post(_ => navegacao.MenuRealinhamento = !navegacao.MenuRealinhamento, null);
         }
 
         private async Task TaskExibirDose()

@@ -30,8 +30,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.EditarDados
 
             this.navigationController = navigationController;
 
-            ValorBindado = (TOutPut)(object)0f;
-            valorAntigo = (TInput)(object)0f;
+            ValorBindado = (TOutPut)Convert.ChangeType(0f, typeof(TOutPut), System.Globalization.CultureInfo.CurrentCulture);
+            valorAntigo = (TInput)Convert.ChangeType(0f, typeof(TInput), System.Globalization.CultureInfo.CurrentCulture);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.EditarDados
         /// </summary>
         protected override Task OnRunStarting(TInput input)
         {
-            ValorBindado = (TOutPut)(object)input;
+            ValorBindado = (TOutPut)Convert.ChangeType(input, typeof(TOutPut), System.Globalization.CultureInfo.CurrentCulture);
             valorAntigo = input;
             return base.OnRunStarting(input);
         }

@@ -191,10 +191,10 @@ public class ConteudoCentralRelatorioFertilMotorHidraulicoViewModel : IModeloApr
 
             if (retornoObterTelemetrias.TryGetValue(out var paginaResultado, out var avisos))
             {
+                TelemetriasContinuasResumidas.Clear();
                 if (ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Controlador is not null)
                 {
                     double largura = ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Controlador.ConfiguracaoControlador.SessaoDeTrabalho.Secoes.Select(s => s.Largura.Value).Sum();
-                    TelemetriasContinuasResumidas.Clear();
                     if (paginaResultado.Itens.ToEnumerable().Any())
                         TelemetriasContinuasResumidas.Add(new ColecaoTelemetriaContinuaResumida(paginaResultado.Itens.Span.ToArray().Select(x => FabricaTelemetriaContinuaResumidaGeometrica.CriarTelemetriaContinuaResumidaGeometria(x, new Length(largura))).ToList()));
                 }

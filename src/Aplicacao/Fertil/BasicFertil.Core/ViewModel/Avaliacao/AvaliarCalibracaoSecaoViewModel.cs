@@ -247,6 +247,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao
             {
                 DispositivoAplicativo = dispositivoAplicativo;
             }
+            else
+            {
+                await MessageDialog.ShowAsync(aviso.ToString(), "Erro ao Obter DispositivoAplicativo", EventLevel.Error, MessageDialogResult.Ok).WithSync();
+            }
         }
 
         private async Task TaskBtnConfirmar()
@@ -285,7 +289,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao
 
         private async Task TaskObterTabela()
         {
-            float velocidadeTeste = DispositivoAplicativo.Parametros.VelocidadeTeoricaTeste ?? 10;
+            float velocidadeTeste = DispositivoAplicativo?.Parametros.VelocidadeTeoricaTeste ?? 10;
             ListadeAvaliarCalibracaoDataGrid.Clear();
             for (float i = velocidadeTeste-3; i <= velocidadeTeste+3; i++)
             {

@@ -105,16 +105,21 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
         /// <param name="synchronizationContext">
         /// Trata mensagens de sincronização.
         /// </param>
+        /// <param name="preferencesStorage">
+        /// Guarda as configurações do dispositivo.
+        /// </param>
         protected ControladorFertilBase(
             Bus bus,
             MessageDialog messageDialog,
             NavigationController navigationController,
-            SynchronizationContext synchronizationContext)
+            SynchronizationContext synchronizationContext,
+            PreferencesStorage<ConfiguracoesDispositivo> preferencesStorage)
             : base(bus, messageDialog, navigationController)
         {
             this.bus = bus;
             this.messageDialog = messageDialog;
             this.synchronizationContext = synchronizationContext;
+            this.preferencesStorage = preferencesStorage;
             this.propertyChangedDispatcher = new PropertyChangedDispatcher(this, true);
             this.telemetriasContinuas = new ObservableCollection<GeoPolygon2D>();
             this.MonitorDispositivos = new MonitorDispositivos(bus, synchronizationContext);
@@ -547,17 +552,24 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
                                                     sessaoDoDispositivo.Identidade.IdentidadeDispositivo,
                                                     sessaoDoDispositivo.IdentidadeTrabalho));
 
-            if (resultadoObterTrabalho.TryGetValue(out Trabalho trabalhoObtido, out _))
+            if (resultadoObterTrabalho.TryGetValue(out Trabalho trabalhoObtido, out AvisosTrabalho avisosTrabalho))
             {
                 this.TrabalhoSelecionado = trabalhoObtido;
+            }
+            else
+            {
+                await this.messageDialog.ShowAsync($"Erro ao obter trabalho: {avisosTrabalho}");
             }
 
             ContornoDoTalhao = new ShapeMap(ShapeType.Polygon);
             Shape shapeContornoDoTalhao = ContornoDoTalhao.NewShape();
             this.ContornoDoTalhao.Shapes.Add(shapeContornoDoTalhao);
-            ((PolygonShape)shapeContornoDoTalhao).Polygons.Add(this.TrabalhoSelecionado.Contorno.ToDegreePolygon());
+            if (this.TrabalhoSelecionado != null)
+                ((PolygonShape)shapeContornoDoTalhao).Polygons.Add(this.TrabalhoSelecionado.Contorno.ToDegreePolygon());
 
-            await this.CarregarDispositivoAplicativo();
+            if (!await this.CarregarDispositivoAplicativo())
+                return;
+
             await this.CarregarDispositivoAplicando();
             await this.CarregarDispositivoControlando();
 
@@ -626,16 +638,19 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
         {
             if (!this.disposed)
             {
-                AvisosComponenteSimulado avisosComponenteSimulado =  await this.bus.Send(
-                            new AlterarSensorPosicaoPrecisoFligthGear(
-                                this.sessaoDoDispositivo.Identidade.IdentidadeDispositivo,
-                                false,
-                                "127.0.0.1",
-                                true));
+                this.disposed = true;
+
+                if (this.sessaoDoDispositivo != null)
+                {
+                    AvisosComponenteSimulado avisosComponenteSimulado =  await this.bus.Send(
+                                new AlterarSensorPosicaoPrecisoFligthGear(
+                                    this.sessaoDoDispositivo.Identidade.IdentidadeDispositivo,
+                                    false,
+                                    "127.0.0.1",
+                                    true));
+                }
 
                 this.eventosAssinados?.Dispose();
-
-                this.disposed = true;
             }
         }
 
@@ -683,7 +698,9 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
 
         private async Task RecarregarDados()
         {
-            await this.CarregarDispositivoAplicativo();
+            if (!await this.CarregarDispositivoAplicativo())
+                return;
+
             await this.CarregarDispositivoAplicando();
             await this.CarregarDispositivoControlando();
         }
@@ -818,9 +835,13 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
                                 identidadeTipoControlador,
                                 new Metre[] { new Metre(1d) });
 
-                    resultadoObterOuInicializarDispositivoControlando.TryGetValue(
+                    if (!resultadoObterOuInicializarDispositivoControlando.TryGetValue(
                             out this.dispositivoControlando,
-                            out avisosDispositivoControlando);
+                            out avisosDispositivoControlando))
+                    {
+                        await this.messageDialog.ShowAsync($"Erro ao obter dispositivo controlando: {avisosDispositivoControlando}");
+                        return false;
+                    }
                 }
                 else
                 {
@@ -841,19 +862,19 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
 
             if (this.DispositivoControlando.Secoes.Count > 0)
             {
-                this.larguraDeAplicacao = this.DispositivoControlando.Secoes[0].Largura;
-                this.deslocamentoXGps = this.DispositivoControlando.Secoes[0].Deslocamento.X;
-                this.deslocamentoYGps = this.DispositivoControlando.Secoes[0].Deslocamento.Y;
+                this.LarguraDeAplicacao = this.DispositivoControlando.Secoes[0].Largura;
+                this.DeslocamentoXGps = this.DispositivoControlando.Secoes[0].Deslocamento.X;
+                this.DeslocamentoYGps = this.DispositivoControlando.Secoes[0].Deslocamento.Y;
             }
 
             if(this.larguraDeAplicacao == default(Metre))
-                this.larguraDeAplicacao = new Metre(1f);
+                this.LarguraDeAplicacao = new Metre(1f);
 
             if (this.deslocamentoXGps == default(Metre))
-                this.deslocamentoXGps = new Metre(0f);
+                this.DeslocamentoXGps = new Metre(0f);
 
             if (this.deslocamentoYGps == default(Metre))
-                this.deslocamentoYGps = new Metre(0f);
+                this.DeslocamentoYGps = new Metre(0f);
 
             return true;
         }
@@ -948,7 +969,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
             }
             else if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                foreach (var item in e.OldItems)
+                foreach (var item in e.OldItems ?? Array.Empty<object>())
                 {
                     if (item is DispositivoTrabalhandoPorAplicacao dtpa)
                     {

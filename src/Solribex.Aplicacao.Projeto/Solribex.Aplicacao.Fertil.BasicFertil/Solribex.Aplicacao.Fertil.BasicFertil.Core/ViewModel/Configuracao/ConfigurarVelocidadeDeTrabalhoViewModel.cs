@@ -115,6 +115,9 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
 
         protected override async Task OnRunFinishing()
         {
+            if (this.DispositivoAplicativo == null)
+                return;
+
             AvisosDispositivoAplicativo aviso = await RepositorioDispositivoAplicativoFertilizacao.Alterar(Bus,
                 this.ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo,
                 this.DispositivoAplicativo);
@@ -133,11 +136,24 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         #region Metodos
         private async Task TaskBtnConfirmar()
         {
+            if (this.DispositivoAplicativo == null)
+                return;
+
             this.DispositivoAplicativo.Parametros.VelocidadeTeoricaTeste = this.NumVelocidadeTeoricaDeTrabalho;
 
             AvisosDispositivoAplicativo alterar = await RepositorioDispositivoAplicativoFertilizacao.Alterar(Bus,
                 this.ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo,
                 this.DispositivoAplicativo);
+
+            if (alterar != AvisosDispositivoAplicativo.Nenhum)
+            {
+                await MessageDialog.ShowAsync(
+                    alterar.ToString(),
+                    "Erro ao Alterar DispositivoAplicativo",
+                    EventLevel.Error,
+                    MessageDialogResult.Ok);
+                return;
+            }
 
             await this.NavigationController.PopAsync(this);
         }
@@ -165,6 +181,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             }
             else
             {
+                this.DispositivoAplicativo = null;
                 await MessageDialog.ShowAsync(
                     aviso.ToString(),
                     "Erro ao Obter DispositivoAplicativo",

@@ -27,8 +27,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
            this.comandoBtnConfirmar = new SynchronizedCommand(this.TaskBtnConfirmar);
            this.comandoBtnVoltar = new SynchronizedCommand(this.TaskBtnVoltar);
            this.navigationController = navigationController;
-           this.ValorBindado = (TOutPut)(object)(int)0;
-           this.valorAntigo = (TInput)(object)(int)0;
+           this.ValorBindado = (TOutPut)Convert.ChangeType(0, typeof(TOutPut), CultureInfo.CurrentCulture);
+           this.valorAntigo = (TInput)Convert.ChangeType(0, typeof(TInput), CultureInfo.CurrentCulture);
         }
         #endregion Construtor
 
@@ -73,7 +73,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
         #region Metodos Herdados
         protected override Task OnRunStarting(TInput input)
         {
-            this.ValorBindado = (TOutPut)(object)input;
+            this.ValorBindado = (TOutPut)Convert.ChangeType(input, typeof(TOutPut), CultureInfo.CurrentCulture);
             this.valorAntigo = input;
 
             return Task.CompletedTask;
