@@ -49,13 +49,13 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel
 
         public async Task AlterarParametros()
         {
-            var disp = await RepositorioDispositivoAplicativoFertilizacao.Alterar(bus,
+            var avisos = await RepositorioDispositivoAplicativoFertilizacao.Alterar(bus,
                 sessaoDoDispositivo.Identidade.IdentidadeDispositivo,
                 DispositivoAplicativoEditavel).WithSync();
 
-            if (disp != AvisosDispositivoAplicativo.Nulo)
+            if (avisos != AvisosDispositivoAplicativo.Nulo)
             {
-                await messageDialog.ShowAsync(disp.ToString(), "Erro ao Obter Dispositivo Aplicativo", EventLevel.Error).NoSync();
+                await messageDialog.ShowAsync(avisos.ToString(), "Erro ao Obter Dispositivo Aplicativo", EventLevel.Error).NoSync();
                 return;
             }
             DispositivoAplicativo = DispositivoAplicativoEditavel;

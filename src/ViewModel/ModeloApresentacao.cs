@@ -48,12 +48,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel
 
         public void VoltarComBackButtonPressAsync(TResult retorno, bool isPopUp = false)
         {
-            new Task((Action) (async () =>
+            new Task(async () =>
             {
                 if (!isPopUp)
                     await NavigationController.PopAsync().WithSync();
                 await base.Finish(retorno).WithSync<bool>();
-            })).RunSynchronously();
+            }).RunSynchronously();
         }
 
         public abstract ICommand BtnConfirmar { get; }

@@ -230,7 +230,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao
         protected override async Task OnRunStarting(Void input)
         {
             Peso = ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Parametros.CalibracaoProdutoUm.Value * 50;
-            await TaskObterDispositivoAplicando().WithSync();
+            await TaskObterDispositivoAplicativo().WithSync();
             await TaskObterTabela().WithSync();
         }
 
@@ -240,7 +240,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Avaliacao
         }
 
 
-        private async Task TaskObterDispositivoAplicando()
+        private async Task TaskObterDispositivoAplicativo()
         {
             var obter = await RepositorioDispositivoAplicativoFertilizacao.ObterOuInicializar(Bus, ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo, ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Identidade.IdentidadeDispositivo).WithSync();
             if (obter.TryGetValue(out DispositivoAplicativo<ParametrosAplicativoFertilizacao> dispositivoAplicativo, out AvisosDispositivoAplicativo aviso))

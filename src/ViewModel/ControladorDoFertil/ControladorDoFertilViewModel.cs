@@ -232,10 +232,10 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
                             new ParametroTipoComponente(new IdentidadeParametroTipoComponente(FabricaIdentidadeTipoComponente.SensorPosicao, (byte)1), "Frequencia", 1f, false)
                         },
                         null);
-                    var cadastroDispositivoTeorico = new CadastrarComponenteTeoricoComIdentidade(this.sessaoUsuario.IdentidadeDispositivo, componenteTeorico);
-                    var retornoCadastroDispositivoTeorico = await Bus.SendAndWaitEventIfZero<AvisosComponenteTeorico, ComponenteTeoricoCadastrado>(cadastroDispositivoTeorico,
+                    var cadastroComponenteTeorico = new CadastrarComponenteTeoricoComIdentidade(this.sessaoUsuario.IdentidadeDispositivo, componenteTeorico);
+                    var retornoCadastroComponenteTeorico = await Bus.SendAndWaitEventIfZero<AvisosComponenteTeorico, ComponenteTeoricoCadastrado>(cadastroComponenteTeorico,
                         (cadastrado) => cadastrado.ComponenteTeorico.Identidade.IdentidadeDispositivoControlando.IdentidadeDispositivo == this.sessaoUsuario.IdentidadeDispositivo).WithSync();
-                    if (!retornoCadastroDispositivoTeorico.TryGetValue(out ComponenteTeoricoCadastrado? tmpComponenteTeoricoCadastrado, out avisosComponenteTeorico))
+                    if (!retornoCadastroComponenteTeorico.TryGetValue(out ComponenteTeoricoCadastrado? tmpComponenteTeoricoCadastrado, out avisosComponenteTeorico))
                     {
                         await MessageDialog.ShowAsync($"Erro ao cadastrar componente teorico sensor de posicao: {avisosComponenteTeorico}", null, EventLevel.Error).WithSync();
                         return;
@@ -270,7 +270,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.ControladorDoFert
                     0,
                     0);
                 var retornoAlterarSimulacaoSensorPosicao = await Bus.SendAndWaitEventIfZero<AvisosSensorPosicao, SensorPosicaoDescadastrado>(descSensorPosicao).WithSync();
-                if (!retornoAlterarSimulacaoSensorPosicao.TryGetValue(out SensorPosicaoDescadastrado? sensorPosicaoCadastrado, out AvisosSensorPosicao avisosSensorPosicao))
+                if (!retornoAlterarSimulacaoSensorPosicao.TryGetValue(out SensorPosicaoDescadastrado? sensorPosicaoDescadastrado, out AvisosSensorPosicao avisosSensorPosicao))
                 {
                     await MessageDialog.ShowAsync($"Falha ao parar a simulação do sensor de posição: {avisosSensorPosicao}", null, EventLevel.Error).WithSync();
                     return;

@@ -27,25 +27,25 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         #region Produce / Consume Fields
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ApontamentosAlarme.ColecaoApontamentoAlarme> zd;
+        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ApontamentosAlarme.ColecaoApontamentoAlarme> colecaoDeColecaoApontamentoAlarme;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasContinua.ColecaoTelemetriaContinua> ze;
+        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasContinua.ColecaoTelemetriaContinua> colecaoDeColecaoTelemetriaContinua;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ApontamentosAlarmeResumido.ColecaoApontamentoAlarmeResumido> zf;
+        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.ApontamentosAlarmeResumido.ColecaoApontamentoAlarmeResumido> colecaoDeColecaoApontamentoAlarmeResumido;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasContinuaResumida.ColecaoTelemetriaContinuaResumida> zg;
+        private System.Collections.ObjectModel.ObservableCollection<Solribex.Maquina.Cadastro.DominioOperacao.Mensagens.TelemetriasContinuaResumida.ColecaoTelemetriaContinuaResumida> colecaoDeColecaoTelemetriaContinuaResumida;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.ConfiguracaoFertil zh;
+        private Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.ConfiguracaoFertil configuracaoFertil;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private Solribex.Maquina.Controladores.ModeloAplicacao.Fertil.ModeloAplicacaoControladorFertilMotorHidraulico zi;
+        private Solribex.Maquina.Controladores.ModeloAplicacao.Fertil.ModeloAplicacaoControladorFertilMotorHidraulico modeloAplicacaoControladorFertilMotorHidraulico;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private bool zj = true;
+        private bool menuVistaAbre = true;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private bool zk;
+        private bool menuVistaFecha;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private bool zl;
+        private bool menuRealinhamento;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private ShapeMap zm;
+        private ShapeMap shapeMapKdTree;
 
         #endregion
 
@@ -73,66 +73,66 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
         public System.Collections.ObjectModel.ObservableCollection<ColecaoApontamentoAlarme> ColecaoDeColecaoApontamentoAlarme
         {
-            get => zd;
+            get => colecaoDeColecaoApontamentoAlarme;
             set
             {
                 if (Equals(ColecaoDeColecaoApontamentoAlarme, value)) return;
-                zd = value;
+                colecaoDeColecaoApontamentoAlarme = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ColecaoDeColecaoApontamentoAlarme)));
             }
         }
 
         public System.Collections.ObjectModel.ObservableCollection<ColecaoTelemetriaContinua> ColecaoDeColecaoTelemetriaContinua
         {
-            get => ze;
+            get => colecaoDeColecaoTelemetriaContinua;
             set
             {
                 if (Equals(ColecaoDeColecaoTelemetriaContinua, value)) return;
-                ze = value;
+                colecaoDeColecaoTelemetriaContinua = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ColecaoDeColecaoTelemetriaContinua)));
             }
         }
 
         public System.Collections.ObjectModel.ObservableCollection<ColecaoApontamentoAlarmeResumido> ColecaoDeColecaoApontamentoAlarmeResumido
         {
-            get => zf;
+            get => colecaoDeColecaoApontamentoAlarmeResumido;
             set
             {
                 if (Equals(ColecaoDeColecaoApontamentoAlarmeResumido, value)) return;
-                zf = value;
+                colecaoDeColecaoApontamentoAlarmeResumido = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ColecaoDeColecaoApontamentoAlarmeResumido)));
             }
         }
 
         public System.Collections.ObjectModel.ObservableCollection<ColecaoTelemetriaContinuaResumida> ColecaoDeColecaoTelemetriaContinuaResumida
         {
-            get => zg;
+            get => colecaoDeColecaoTelemetriaContinuaResumida;
             set
             {
                 if (Equals(ColecaoDeColecaoTelemetriaContinuaResumida, value)) return;
-                zg = value;
+                colecaoDeColecaoTelemetriaContinuaResumida = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ColecaoDeColecaoTelemetriaContinuaResumida)));
             }
         }
 
         public ConfiguracaoFertil ConfiguracaoFertil
         {
-            get => zh;
+            get => configuracaoFertil;
             set
             {
-                if (Equals(zh, value)) return;
-                zh = value;
+                if (Equals(configuracaoFertil, value)) return;
+                configuracaoFertil = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ConfiguracaoFertil)));
             }
         }
 
         public ModeloAplicacaoControladorFertilMotorHidraulico ModeloAplicacaoControladorFertilMotorHidraulico
         {
-            get => zi;
+            get => modeloAplicacaoControladorFertilMotorHidraulico;
             set
             {
-                if (Equals(zi, value)) return;
-                zi = value;
+                if (Equals(modeloAplicacaoControladorFertilMotorHidraulico, value)) return;
+                modeloAplicacaoControladorFertilMotorHidraulico = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ModeloAplicacaoControladorFertilMotorHidraulico)));
             }
         }
@@ -144,12 +144,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         /// </summary>
         public bool MenuVistaAbre
         {
-            get => zj;
+            get => menuVistaAbre;
             set
             {
-                if (zj == value)
+                if (menuVistaAbre == value)
                     return;
-                zj = value;
+                menuVistaAbre = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(MenuVistaAbre)));
             }
         }
@@ -159,12 +159,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         /// </summary>
         public bool MenuVistaFecha
         {
-            get => zk;
+            get => menuVistaFecha;
             set
             {
-                if (zk == value)
+                if (menuVistaFecha == value)
                     return;
-                zk = value;
+                menuVistaFecha = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(MenuVistaFecha)));
             }
         }
@@ -175,12 +175,12 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         /// </summary>
         public bool MenuRealinhamento
         {
-            get => zl;
+            get => menuRealinhamento;
             set
             {
-                if (zl == value)
+                if (menuRealinhamento == value)
                     return;
-                zl = value;
+                menuRealinhamento = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(MenuRealinhamento)));
             }
         }
@@ -190,11 +190,11 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         /// </summary>
         public ShapeMap ShapeMapKdTree
         {
-            get => zm;
+            get => shapeMapKdTree;
             set
             {
-                if (Equals(zm, value)) return;
-                zm = value;
+                if (Equals(shapeMapKdTree, value)) return;
+                shapeMapKdTree = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ShapeMapKdTree)));
             }
         }

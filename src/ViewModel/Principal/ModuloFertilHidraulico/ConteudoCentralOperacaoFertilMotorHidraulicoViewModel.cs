@@ -18,9 +18,9 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         #region Produce / Consume Fields
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private MenusInterativosDoPopUp zo;
+        private MenusInterativosDoPopUp menusInterativosDoPopUp;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private ConfiguracaoFertil zp;
+        private ConfiguracaoFertil configuracaoFertil;
 
         #endregion
 
@@ -43,22 +43,22 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
         public MenusInterativosDoPopUp MenusInterativosDoPopUp
         {
-            get => zo;
+            get => menusInterativosDoPopUp;
             set
             {
-                if (Equals(zo, value)) return;
-                zo = value;
+                if (Equals(menusInterativosDoPopUp, value)) return;
+                menusInterativosDoPopUp = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(MenusInterativosDoPopUp)));
             }
         }
 
         public ConfiguracaoFertil ConfiguracaoFertil
         {
-            get => zp;
+            get => configuracaoFertil;
             set
             {
-                if (Equals(zp, value)) return;
-                zp = value;
+                if (Equals(configuracaoFertil, value)) return;
+                configuracaoFertil = value;
                 OnPropertyChanged(new PropertyChangedEventArgs(nameof(ConfiguracaoFertil)));
             }
         }

@@ -99,9 +99,7 @@ public class ConteudoCentralRelatorioFertilMotorHidraulicoViewModel : IModeloApr
     public Collection<Alarme> Alarmes
     {
         get {
-            var colecaoAlarmes = new Collection<Alarme>();
-
-            return colecaoAlarmes;
+            return new Collection<Alarme>();
         }
     }
     public Collection<Indicador> Indicadores
@@ -110,8 +108,7 @@ public class ConteudoCentralRelatorioFertilMotorHidraulicoViewModel : IModeloApr
         {
             IndicadoresFertil indicadoresFertil = ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Indicadores;
 
-            Type myDetailsType = indicadoresFertil.GetType();
-            IList<PropertyInfo> props = new List<PropertyInfo>(myDetailsType.GetProperties());
+            IList<PropertyInfo> props = new List<PropertyInfo>(indicadoresFertil.GetType().GetProperties());
             Collection<Indicador> indicadores = new Collection<Indicador>();
             foreach (PropertyInfo prop in props)
             {
@@ -126,8 +123,7 @@ public class ConteudoCentralRelatorioFertilMotorHidraulicoViewModel : IModeloApr
         {
             SensoresFertil sensoresFertil = ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Sensores;
 
-            Type myDetailsType = sensoresFertil.GetType();
-            IList<PropertyInfo> props = new List<PropertyInfo>(myDetailsType.GetProperties());
+            IList<PropertyInfo> props = new List<PropertyInfo>(sensoresFertil.GetType().GetProperties());
             Collection<Sensor> sensores = new Collection<Sensor>();
             foreach (PropertyInfo prop in props)
             {
