@@ -37,7 +37,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
         private UseCase.PresenterBase<ConfiguracaoDePulsosViewModel, Void, Void> configuracaoDePulsos;
         private UseCase.PresenterBase<ConfiguracaoDeEnderecoViewModel, Void, Void> configuracaoDeEndereco;
         private UseCase.PresenterBase<FaixaDeErroDaDoseViewModel, Void, Void> faixaDeErroDaDose;
-        private UseCase.PresenterBase<InerciaDoCorteDeSecaoViewModel, Void, Void> inerciaDoCorteDeSeca;
+        private UseCase.PresenterBase<InerciaDoCorteDeSecaoViewModel, Void, Void> inerciaDoCorteDeSecao;
         private UseCase.PresenterBase<EnderecoDaEletronicaProdutoViewModel, Void, Void> enderecoDaEletronicaProduto;
         private UseCase.PresenterBase<ConfigurarControleDoDiscoDistribuicaoViewModel, Void, Void> configurarControleDoDiscoDistribuicao;
         private UseCase.PresenterBase<ConfigurarTanqueProdutoViewModel, Void, Void> configurarTanqueProduto;
@@ -139,7 +139,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             faixaDeErroDaDose ?? (faixaDeErroDaDose = fabricaFaixaDeErroDaDose.Create());
 
         public UseCase.PresenterBase<InerciaDoCorteDeSecaoViewModel, Void, Void> InerciaDoCorteDeSecao =>
-            inerciaDoCorteDeSeca ?? (inerciaDoCorteDeSeca = fabricaInerciaDoCorteDeSecao.Create());
+            inerciaDoCorteDeSecao ?? (inerciaDoCorteDeSecao = fabricaInerciaDoCorteDeSecao.Create());
 
         public UseCase.PresenterBase<EnderecoDaEletronicaProdutoViewModel, Void, Void> EnderecoDaEletronicaProduto =>
             enderecoDaEletronicaProduto ??
@@ -493,7 +493,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             configuracaoDePulsos?.Dispose();
             configuracaoDeEndereco?.Dispose();
             faixaDeErroDaDose?.Dispose();
-            inerciaDoCorteDeSeca?.Dispose();
+            inerciaDoCorteDeSecao?.Dispose();
             enderecoDaEletronicaProduto?.Dispose();
             configurarControleDoDiscoDistribuicao?.Dispose();
             configurarTanqueProduto?.Dispose();

@@ -14,8 +14,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             : base(bus, messageDialog, navigationController)
         {
             ModeloAplicacaoControladorVeiculoGuia = modeloAplicacaoControladorVeiculoGuia;
-            ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.CollectionChanged -= OnLinhasAguardadasCollectionChanged;
-            ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.CollectionChanged += OnLinhasAguardadasCollectionChanged;
+            ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.CollectionChanged -= OnLinhasAbGuardadasCollectionChanged;
+            ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.CollectionChanged += OnLinhasAbGuardadasCollectionChanged;
 
             TipoDeLinhaCurva = new ObservableCollection<string>(ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.Where(x => x.Contains("Curva")));
         }
@@ -66,7 +66,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.PopUp
             return Task.CompletedTask;
         }
 
-        private void OnLinhasAguardadasCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnLinhasAbGuardadasCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             TipoDeLinhaCurva = new ObservableCollection<string>(ModeloAplicacaoControladorVeiculoGuia.LinhasAbGuardadas.Where(x => x.Contains("Curva")));
         }
