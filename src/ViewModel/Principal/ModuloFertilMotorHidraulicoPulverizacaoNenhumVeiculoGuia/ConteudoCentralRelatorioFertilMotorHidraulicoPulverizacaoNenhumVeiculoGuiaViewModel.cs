@@ -205,8 +205,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         {
             get
             {
-                var mostrarAlarmes = new System.Collections.ObjectModel.Collection<BibliotecaAlarme>();
-                return mostrarAlarmes;
+                return new System.Collections.ObjectModel.Collection<BibliotecaAlarme>();
             }
         }
 
@@ -234,13 +233,13 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
                 var valorSensor = ConfiguracaoFertil.ModeloAplicacaoControladorFertil.Sensores;
                 var type = valorSensor.GetType();
                 IList<PropertyInfo> props = [.. type.GetProperties()];
-                var listaIndicadores = new System.Collections.ObjectModel.Collection<Sensor>();
+                var listaSensores = new System.Collections.ObjectModel.Collection<Sensor>();
 
                 foreach (var prop in props)
                 {
-                    listaIndicadores.Add(new Sensor(prop.Name, prop.GetValue(valorSensor, null) is null ? "0" : prop.GetValue(valorSensor, null).ToString()));
+                    listaSensores.Add(new Sensor(prop.Name, prop.GetValue(valorSensor, null) is null ? "0" : prop.GetValue(valorSensor, null).ToString()));
                 }
-                return listaIndicadores;
+                return listaSensores;
             }
         }
 

@@ -501,7 +501,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
 
             await InicializarSetupArquivo(input);
             UltimoAlarme.PropertyChanged += UltimoAlarme_PropertyChanged;
-            UltimoAlarmeCritico.PropertyChanged += UltimoAlarmeCritico_CollectionChanged;
+            UltimoAlarmeCritico.PropertyChanged += UltimoAlarmeCritico_PropertyChanged;
             ReiniciarControlador();
 
             return;
@@ -510,11 +510,11 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Principal.ModuloF
         protected override Task OnRunFinishing()
         {
             UltimoAlarme.PropertyChanged -= UltimoAlarme_PropertyChanged;
-            UltimoAlarmeCritico.PropertyChanged -= UltimoAlarmeCritico_CollectionChanged;
+            UltimoAlarmeCritico.PropertyChanged -= UltimoAlarmeCritico_PropertyChanged;
             return base.OnRunFinishing();
         }
 
-        private void UltimoAlarmeCritico_CollectionChanged(object sender, PropertyChangedEventArgs e)
+        private void UltimoAlarmeCritico_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (VisivelCritico is false)
             {
