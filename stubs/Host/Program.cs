@@ -44,13 +44,13 @@ namespace Solribex.Host
             var configuracao = new ConfiguracaoControladores(partes[0], partes[1], partes[2]);
             var bus = new Solribex.Framework.Aplicacao.Messaging.Bus();
             var maquina = new MaquinaSimulada(bus, configuracao) { IntervaloSimulacao = TimeSpan.FromSeconds(1) };
-            var p = maquina.Posicao;
+            var posicao = maquina.Posicao;
             var contorno = new GeoPolygon2D(new[]
             {
-                new Position2D(p.X - 250d, p.Y - 250d, p.Zone, p.SouthernHemisphere),
-                new Position2D(p.X + 250d, p.Y - 250d, p.Zone, p.SouthernHemisphere),
-                new Position2D(p.X + 250d, p.Y + 250d, p.Zone, p.SouthernHemisphere),
-                new Position2D(p.X - 250d, p.Y + 250d, p.Zone, p.SouthernHemisphere),
+                new Position2D(posicao.X - 250d, posicao.Y - 250d, posicao.Zone, posicao.SouthernHemisphere),
+                new Position2D(posicao.X + 250d, posicao.Y - 250d, posicao.Zone, posicao.SouthernHemisphere),
+                new Position2D(posicao.X + 250d, posicao.Y + 250d, posicao.Zone, posicao.SouthernHemisphere),
+                new Position2D(posicao.X - 250d, posicao.Y + 250d, posicao.Zone, posicao.SouthernHemisphere),
             });
             maquina.CadastrarTrabalho(new Trabalho(new IdentidadeTrabalho(1), "Talhão 1", contorno));
             var sessao = new SessaoDoDispositivo(new IdentidadeDispositivo(1), new IdentidadeTrabalho(1));

@@ -28,8 +28,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.Tests
             var partes = controladores.Split('/');
             Bus = new Bus();
             Maquina = new MaquinaSimulada(Bus, new ConfiguracaoControladores(partes[0], partes[1], partes[2]));
-            var p = Maquina.Posicao;
-            Maquina.CadastrarTrabalho(new Trabalho(new IdentidadeTrabalho(1), "Talhão 1", new GeoPolygon2D(new[] { p, new Position2D(p.X + 500d, p.Y, p.Zone, true), new Position2D(p.X + 500d, p.Y + 500d, p.Zone, true) })));
+            var posicao = Maquina.Posicao;
+            Maquina.CadastrarTrabalho(new Trabalho(new IdentidadeTrabalho(1), "Talhão 1", new GeoPolygon2D(new[] { posicao, new Position2D(posicao.X + 500d, posicao.Y, posicao.Zone, true), new Position2D(posicao.X + 500d, posicao.Y + 500d, posicao.Zone, true) })));
             Sessao = new SessaoDoDispositivo(new IdentidadeDispositivo(7), new IdentidadeTrabalho(1));
             var semRota = new ImmutableContainerBuilder(telasSemRota.Select(ContainerRegistration.Singleton));
             Container = new ImmutableContainerBuilder(new ContainerBuilder[] { new FertilCoreContainerBuilder(), new TerminalContainerBuilder(Bus, Maquina, Sessao), semRota }).Build();

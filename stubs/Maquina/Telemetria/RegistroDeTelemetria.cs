@@ -37,7 +37,7 @@ namespace Solribex.Maquina
     public sealed class RegistroDeTelemetria
     {
         private readonly object trava = new object();
-        private readonly Dictionary<(IdentidadeDispositivo, IdentidadeTrabalho, IdentidadeTipoAplicacao), Registro> registros = new Dictionary<(IdentidadeDispositivo, IdentidadeTrabalho, IdentidadeTipoAplicacao), Registro>();
+        private readonly Dictionary<(IdentidadeDispositivo Dispositivo, IdentidadeTrabalho Trabalho, IdentidadeTipoAplicacao TipoAplicacao), Registro> registros = new Dictionary<(IdentidadeDispositivo, IdentidadeTrabalho, IdentidadeTipoAplicacao), Registro>();
 
         public RegistroDeTelemetria(Bus bus)
         {
@@ -107,7 +107,7 @@ namespace Solribex.Maquina
             {
                 foreach (var par in registros)
                 {
-                    if (par.Key.Item1 == identidade.IdentidadeDispositivo && par.Key.Item3 == identidade.IdentidadeTipoControlador.IdentidadeTipoAplicacao && par.Value.Atual != null)
+                    if (par.Key.Dispositivo == identidade.IdentidadeDispositivo && par.Key.TipoAplicacao == identidade.IdentidadeTipoControlador.IdentidadeTipoAplicacao && par.Value.Atual != null)
                         Fechar(par.Value, agora, par.Value.Atual.Pontuais[par.Value.Atual.Pontuais.Count - 1].Posicao);
                 }
             }
