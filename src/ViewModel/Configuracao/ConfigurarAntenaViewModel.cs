@@ -47,7 +47,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             this.synchronizatonContext = synchronizatonContext;
             this.ModeloAplicacaoControladorFertilMotorHidraulico = modeloAplicacaoControladorFertilMotorHidraulico;
 
-            var listaTipos = new List<TipoSensorPosicao>
+            this.ListaTipoSimulacao = new List<TipoSensorPosicao>
             {
                     TipoSensorPosicao.AntenaP2B,
                     TipoSensorPosicao.AntenaP3A,
@@ -61,9 +61,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     TipoSensorPosicao.AntenaP6FP1P2, 
                     TipoSensorPosicao.AntenaP7
             };
-            this.ListaTipoSimulacao = listaTipos;
 
-            var listaBaudrate = new List<uint>
+            this.ListaBaudratePadrao = new List<uint>
             {
                     9600,
                     14400,
@@ -73,7 +72,6 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     115200,
                     230400,
             };
-            this.ListaBaudratePadrao = listaBaudrate;
         }
 
         public ModeloAplicacaoControladorFertilMotorHidraulico ModeloAplicacaoControladorFertilMotorHidraulico { get; }
@@ -170,11 +168,11 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             var portasEncontradas = new List<string>();
             portasEncontradas.AddRange(this.serialPortFactory.GetPortNames());
 
-            this.synchronizatonContext.Post(async x =>
+            this.synchronizatonContext.Post(async estado =>
             {
                 PortasSeriaisDetectadas.Clear();
 
-                var listaDeNomePortasSeriais = (List<string>) x;
+                var listaDeNomePortasSeriais = (List<string>) estado;
                 foreach (var nomeDaPorta in listaDeNomePortasSeriais)
                 {
                     PortasSeriaisDetectadas.Add(nomeDaPorta);
@@ -216,7 +214,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                 this.DispositivoAplicativo == null)
                 return;
 
-            AvisosComponenteSimulado avisoSimulador = await this.Bus.Send(
+            AvisosComponenteSimulado avisoFinalizar = await this.Bus.Send(
                 new AlterarSensorPosicaoPrecisoSerial(
                     this.ModeloAplicacaoControladorFertilMotorHidraulico.SessaoDoDispositivo.Identidade.IdentidadeDispositivo,
                     false,
@@ -225,8 +223,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     true,
                     this.DispositivoAplicativo.Parametros.TipoAntena.GetValueOrDefault()));
 
-            if (avisoSimulador != AvisosComponenteSimulado.Sucesso)
-                await this.MessageDialog.ShowAsync(avisoSimulador.ToString(), "Erro ao Finalizar a porta Serial");
+            if (avisoFinalizar != AvisosComponenteSimulado.Sucesso)
+                await this.MessageDialog.ShowAsync(avisoFinalizar.ToString(), "Erro ao Finalizar a porta Serial");
 
             this.DispositivoAplicativo.Parametros.Porta = this.ParametroNomeDaPortaSerial;
             this.DispositivoAplicativo.Parametros.Baudrate = this.BaundrateSelecionado;
@@ -251,7 +249,7 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
             });
             waitFinalizar.Wait();
 
-            AvisosComponenteSimulado avisoSimulador2 = await this.Bus.Send(
+            AvisosComponenteSimulado avisoInicializar = await this.Bus.Send(
                 new AlterarSensorPosicaoPrecisoSerial(
                     this.ModeloAplicacaoControladorFertilMotorHidraulico.SessaoDoDispositivo.Identidade.IdentidadeDispositivo,
                     true,
@@ -260,8 +258,8 @@ namespace Solribex.Aplicacao.Fertil.BasicFertil.Core.ViewModel.Configuracao
                     true,
                     this.TipoAntenaSelecionado));
 
-            if (avisoSimulador2 != AvisosComponenteSimulado.Sucesso)
-                await this.MessageDialog.ShowAsync(avisoSimulador2.ToString(), "Erro ao Inicializar a porta Serial");
+            if (avisoInicializar != AvisosComponenteSimulado.Sucesso)
+                await this.MessageDialog.ShowAsync(avisoInicializar.ToString(), "Erro ao Inicializar a porta Serial");
 
             this.ModeloAplicacaoControladorFertilMotorHidraulico.ComandoInicializar.Execute(null);
 
